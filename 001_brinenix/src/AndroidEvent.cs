@@ -1,0 +1,6 @@
+/// <summary>
+/// Message key for the device back button.
+/// </summary>
+public class AndroidEvent {
+	public const string DEVICE_BACK = "DEVICE_BACK";
+}

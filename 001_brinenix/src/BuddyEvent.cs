@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BuddyEvent
+{
+	public const string BUDDY_AVATAR = "BUDDY_AVATAR";
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class EmoticonEvent
+{
+    public const string SEND_EMOTION = "SEND_EMOTION";
+    public const string RECEIVE_EMOTION = "RECEIVE_EMOTION";
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class MenuLoop : MonoBehaviour
+{
+	
+		void FixedUpdate()
+		{
+				
+		}
+}

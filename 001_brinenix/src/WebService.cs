@@ -1,0 +1,38 @@
+using UnityEngine;
+using System.Collections;
+using System.Security.Cryptography;
+
+public class WebService : MonoBehaviour
+{
+    public static WebService _instance;
+    public static WebService instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = new GameObject("WebService").AddComponent<WebService>();
+            }
+            return _instance;
+        }
+    }
+
+    public void Request_NotificationTranfer(int user_id, int isGold, int amount)
+    {
+        string url = "http://203.0.113.10/backend/index.php/notify/createnotification_android";
+        StartCoroutine(WebRequest_NotificationTranfer(user_id, isGold, amount, url));
+    }
+
+    IEnumerator WebRequest_NotificationTranfer(int user_id, int isGold, int amount, string url)
+    {
+        WWWForm form = new WWWForm();
+
+        form.AddField("user_id", user_id);
+        form.AddField("type", isGold);
+        form.AddField("amount", amount);
+
+        WWW www = new WWW(url, form);
+
+        yield return www;
+    }
+}
