@@ -1,0 +1,149 @@
+// Facebook SDK stand-in (not the Facebook SDK): signs in the user that facebook.json beside the
+// program names (fbuid, first_name, email); with none named every login answers "cancelled".
+// Share, invite and photo posts are written to the log instead of being posted. Answers arrive in
+// a later frame, as the SDK's do.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+using UnityEngine;
+
+namespace Facebook.Unity
+{
+	public delegate void InitDelegate ();
+	public delegate void FacebookDelegate<T> (T result) where T : IResult;
+	public enum HttpMethod { GET, POST }
+
+	public interface IResult
+	{
+		string Error { get; }
+		bool Cancelled { get; }
+		IDictionary<string, object> ResultDictionary { get; }
+	}
+	public interface ILoginResult : IResult { }
+	public interface IGraphResult : IResult { }
+	public interface IShareResult : IResult { }
+	public interface IAppRequestResult : IResult { IEnumerable<string> To { get; } }
+
+	class Result : ILoginResult, IGraphResult, IShareResult, IAppRequestResult
+	{
+		public string Error { get; set; }
+		public bool Cancelled { get; set; }
+		public IDictionary<string, object> ResultDictionary { get; set; } = new Dictionary<string, object> ();
+		public IEnumerable<string> To { get; set; } = new string[0];
+	}
+
+	public static class FB
+	{
+		/// <summary>The settings file: {"fbuid": "...", "first_name": "...", "email": "..."}.</summary>
+		public static string SettingsFile = Path.Combine (AppContext.BaseDirectory, "facebook.json");
+
+		static Dictionary<string, string> user;
+		static readonly Queue<Action> answers = new Queue<Action> ();
+		static Postman postman;
+
+		public static bool IsInitialized { get; private set; }
+		public static bool IsLoggedIn { get { return user != null; } }
+
+		public static void Init (InitDelegate onInitComplete)
+		{
+			Later (() => { IsInitialized = true; onInitComplete (); });
+		}
+
+		public static void LogInWithReadPermissions (IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
+		{
+			Dictionary<string, string> named = ReadSettings ();
+			Later (() => {
+				if (!IsInitialized) {
+					callback (new Result { Error = "FB.Init has not run" });
+					return;
+				}
+				user = named;
+				Debug.Log ("Facebook stand-in: login " + (user == null ? "cancelled" : "of " + user ["fbuid"]) + " (" + string.Join (",", permissions) + ")");
+				callback (new Result { Cancelled = user == null });
+			});
+		}
+
+		public static void LogOut ()
+		{
+			user = null;
+		}
+
+		/// <summary>GET "me..." answers the signed-in user's id, first_name and email; a POST is logged.</summary>
+		public static void API (string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, WWWForm formData = null)
+		{
+			Later (() => {
+				Result result = new Result ();
+				if (user == null) {
+					result.Error = "not logged in";
+				} else if (method == HttpMethod.POST) {
+					Debug.Log ("Facebook stand-in: would post to " + query + (formData == null ? "" : " a form of " + formData.data.Length + " bytes"));
+				} else if (query.StartsWith ("me")) {
+					result.ResultDictionary ["id"] = user ["fbuid"];
+					result.ResultDictionary ["first_name"] = user ["first_name"];
+					result.ResultDictionary ["email"] = user ["email"];
+				} else {
+					result.Error = "unknown query " + query;
+				}
+				callback (result);
+			});
+		}
+
+		/// <summary>Share and invite are dialogs: they need FB.Init, no login.</summary>
+		public static void ShareLink (Uri contentURL, string contentTitle, string contentDescription, Uri photoURL, FacebookDelegate<IShareResult> callback)
+		{
+			Later (() => {
+				Debug.Log ("Facebook stand-in: would share " + contentURL + " \"" + contentTitle + "\" \"" + contentDescription + "\"");
+				callback (new Result ());
+			});
+		}
+
+		/// <summary>The stand-in has no friend picker: nobody is invited.</summary>
+		public static void AppRequest (string message, IEnumerable<string> to, string title, FacebookDelegate<IAppRequestResult> callback)
+		{
+			Later (() => {
+				Debug.Log ("Facebook stand-in: would invite " + (to == null ? "(friends picked in the dialog)" : string.Join (",", to)) + " \"" + title + "\" \"" + message + "\"");
+				callback (new Result { To = to ?? new string[0] });
+			});
+		}
+
+		static Dictionary<string, string> ReadSettings ()
+		{
+			if (!File.Exists (SettingsFile)) return null;
+			Dictionary<string, string> named = JsonSerializer.Deserialize<Dictionary<string, string>> (File.ReadAllText (SettingsFile));
+			if (named == null || string.IsNullOrEmpty (Value (named, "fbuid"))) return null;
+			named ["first_name"] = Value (named, "first_name");
+			named ["email"] = Value (named, "email");
+			return named;
+		}
+
+		static string Value (Dictionary<string, string> d, string key)
+		{
+			string v;
+			return d.TryGetValue (key, out v) && v != null ? v : "";
+		}
+
+		static void Later (Action answer)
+		{
+			if (postman == null) {
+				// A new start of the engine (tests): the SDK starts anew too.
+				answers.Clear ();
+				user = null;
+				IsInitialized = false;
+				GameObject go = new GameObject ("FacebookStandIn");
+				UnityEngine.Object.DontDestroyOnLoad (go);
+				postman = go.AddComponent<Postman> ();
+			}
+			answers.Enqueue (answer);
+		}
+
+		/// <summary>Delivers the answers, one frame after they were asked for.</summary>
+		class Postman : MonoBehaviour
+		{
+			void Update ()
+			{
+				for (int n = answers.Count; n > 0; n--) answers.Dequeue () ();
+			}
+		}
+	}
+}
