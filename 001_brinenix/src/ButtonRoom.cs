@@ -62,14 +62,14 @@ public class ButtonRoom : MonoBehaviour
 		// The player needs at least one bet's worth of the selected currency to join.
 		if (Player.Instance.currencyAmount >= GameManager.instance.betCount) {
 			GameManager.instance.roomId = roomId;
-			Messenger.Broadcast<int> (Constants.REQUEST_JOIN_ROOM, roomId);
+			Messenger.Broadcast<int> (UserEvents.REQUEST_JOIN_ROOM, roomId);
 		
 	
 		} else {
 
 			// The message names the currency: chips for "CHIP", coins otherwise.
 			string tempStr= (GameManager.instance.currency == "CHIP")? "ชิป":"เหรียญ";
-			Messenger.Broadcast<string> (Constants.OPEN_SPOPUP_OK, "คุณมี"+tempStr+"ไม่พอ");
+			Messenger.Broadcast<string> (SingletonPopupEvent.OPEN_SPOPUP_OK, "คุณมี"+tempStr+"ไม่พอ");
 		}
 	}
 

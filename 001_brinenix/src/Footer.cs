@@ -22,8 +22,8 @@ public class Footer : MonoBehaviour
 		UpdateRanking ();
 		// Refreshed on Start, on every OnEnable and on UPDATE_RANKING, so the badge follows level
 		// changes.
-		Messenger.AddListener (Constants.UPDATE_RANKING, UpdateRanking);
-		Messenger.AddListener (Constants.LOGOUT_COMPLETE,OnLogout);
+		Messenger.AddListener (PlayerEvent.UPDATE_RANKING, UpdateRanking);
+		Messenger.AddListener (ServerEvent.LOGOUT_COMPLETE,OnLogout);
 	}
 
 	private void OnLogout()

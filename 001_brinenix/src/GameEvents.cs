@@ -18,4 +18,5 @@ public class GameEvents {
 	public const string SHOW_CONGREAT = "SHOW_CONGREAT";
 	public const string TESTTESTTEST = "TESTTESTTEST";
 	public const string MENU_SLIDER = "MENU_SLIDER";
+	public const string SEND_REWARD_CHIP = "SEND_REWARD_CHIP";
 }

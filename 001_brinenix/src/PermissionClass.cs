@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// One permission name with its status string.
 /// </summary>
-[SerializeField]
+[System.Serializable]
 public class PermissionClass {
     string permission;
     string status;

@@ -7,5 +7,6 @@ public class PlayerEvent {
 
 	public const string UPDATE_PROFILE = "UPDATE_PROFILE";
 	public const string UPDATE_RANKING = "UPDATE_RANKING";
+	public const string REQUEST_USER_DATA = "REQUEST_USER_DATA";
 
 }

@@ -15,8 +15,8 @@ public class PopupActivity : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		b_close.onClick.AddListener(ClosePopup);
-		Messenger.AddListener<ISFSObject> (REQUEST_EVENT.REQUEST_ACTIVITY, OnReceiveDataActivity);
-		Messenger.AddListener<string>(EventStrings.ACTIVITY_DETAIL, OpenActivityDetail);
+		Messenger.AddListener<ISFSObject> (UserEvents.REQUEST_ACTIVITY, OnReceiveDataActivity);
+		Messenger.AddListener<string>(PopupEvent.ACTIVITY_DETAIL, OpenActivityDetail);
 	}
 
 	void ClosePopup(){
@@ -24,7 +24,7 @@ public class PopupActivity : MonoBehaviour {
 			activityDetail.SetActive(false);
 		}else{
 			this.gameObject.SetActive (false);
-			Messenger.Broadcast<bool> (EventStrings.POPUP_OPEN, true);
+			Messenger.Broadcast<bool> (UIManagerEvent.POPUP_OPEN, true);
 		}
 	}
 

@@ -7,4 +7,5 @@ public class PopupEvent {
 	public const string OPEN_PROFILE = "OPEN_PROFILE";
 	public const string OPEN_PROFILE_FRIEND= "OPEN_PROFILE_FRIEND";
 	public const string OPEN_GAME_LOADER = "OPEN_GAME_LOADER";
+	public const string ACTIVITY_DETAIL = "ACTIVITY_DETAIL";
 }

@@ -17,8 +17,8 @@ public class Profile : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		UpdateProfile();
-        Messenger.AddListener(ProfileEvent.UPDATE_PROFILE, UpdateProfile);
-        Messenger.AddListener(LoginEvent.LOGOUT_COMPLETE, OnLogout);
+        Messenger.AddListener(PlayerEvent.UPDATE_PROFILE, UpdateProfile);
+        Messenger.AddListener(ServerEvent.LOGOUT_COMPLETE, OnLogout);
     }
 
     public void OnLogout()

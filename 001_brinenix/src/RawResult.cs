@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Holds an array of permission entries.
 /// </summary>
-[SerializeField]
+[System.Serializable]
 public class RawResult {
     PermissionClass[] data;
 }

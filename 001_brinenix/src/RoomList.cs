@@ -56,7 +56,7 @@ public class RoomList : MonoBehaviour
 		gap = 10.0f;
 		_height = b_room.gameObject.GetComponent<RectTransform>().rect.height;
 		UIHelper.AddTriggerButton (b_search, Onsearch);
-		Messenger.AddListener(Constants.JOIN_QUICK_MATCH, OnJoinQuickMatch);
+		Messenger.AddListener(UserEvents.JOIN_QUICK_MATCH, OnJoinQuickMatch);
 		search_txt.onEndEdit.AddListener((string value) => {
 			Onsearch();
 		});
@@ -156,7 +156,7 @@ public class RoomList : MonoBehaviour
 
 		if (rooms.Count <= 0)
 		{
-			Messenger.Broadcast<string>(Constants.OPEN_SPOPUP_OK, "ไม่พบห้องในlobby");
+			Messenger.Broadcast<string>(SingletonPopupEvent.OPEN_SPOPUP_OK, "ไม่พบห้องในlobby");
 			return;
 		}
 
@@ -166,11 +166,11 @@ public class RoomList : MonoBehaviour
 
 		if (quickRoom == null)
 		{
-			Messenger.Broadcast<string>(Constants.OPEN_SPOPUP_OK, "ไม่พบห้องในlobby");
+			Messenger.Broadcast<string>(SingletonPopupEvent.OPEN_SPOPUP_OK, "ไม่พบห้องในlobby");
 			return;
 		}
 
-		Messenger.Broadcast<int> (Constants.REQUEST_JOIN_ROOM, quickRoom.Id);
+		Messenger.Broadcast<int> (UserEvents.REQUEST_JOIN_ROOM, quickRoom.Id);
 
 	}
 

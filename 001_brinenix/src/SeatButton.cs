@@ -62,8 +62,8 @@ public class SeatButton : MonoBehaviour
 		// The chip icon follows the currency chosen when the seat starts.
 		imageChip.sprite = GameManager.instance.currency=="CHIP" ? tempSpriteChip : tempSpriteJackpot;
 
-		Messenger.AddListener<int,string> (Constants.BUBBLE_MESSAGE, OpenBubbleChat);
-		Messenger.AddListener<int,int> (Constants.SEND_CHIP_TO_PLAYER_COMPLETE, OnSendChipToMe);
+		Messenger.AddListener<int,string> (SeatEvents.BUBBLE_MESSAGE, OpenBubbleChat);
+		Messenger.AddListener<int,int> (Chip.SEND_CHIP_TO_PLAYER_COMPLETE, OnSendChipToMe);
 	}
 
 	void OnchooseDiamond(int id)
@@ -85,11 +85,11 @@ public class SeatButton : MonoBehaviour
 		// nothing.
 		if (!seatIn.occupied && seatMe == null)
 		{
-			Messenger.Broadcast<int>(Constants.REQUEST_SITTING_IN, id);
+			Messenger.Broadcast<int>(UserEvents.REQUEST_SITTING_IN, id);
 		}
 		else if (seatIn.occupied)
 		{
-			Messenger.Broadcast<SeatButton>(Constants.GAMEPLAY_OPEN_PROFILE, this);
+			Messenger.Broadcast<SeatButton>(PopupGamePlayEvent.GAMEPLAY_OPEN_PROFILE, this);
 		}
 	}
 
@@ -202,7 +202,7 @@ public class SeatButton : MonoBehaviour
 	private void OnGetImageItem(ISFSObject objIn)
 	{
 		// The listener removes itself, so each request triggers only one response.
-		Messenger.RemoveListener<ISFSObject>(Constants.REQUEST_IMAGE_ITEM, OnGetImageItem);
+		Messenger.RemoveListener<ISFSObject>(UserEvents.REQUEST_IMAGE_ITEM, OnGetImageItem);
 
 		itemURL = objIn.GetUtfString("url");
 		int seatId = objIn.GetInt ("seat_id");
@@ -242,7 +242,7 @@ public class SeatButton : MonoBehaviour
 		if (item_id > 0) {
 
 			DBConnecter.instance.RequestImageitem (item_id, user_id, id);
-			Messenger.AddListener<ISFSObject> (Constants.REQUEST_IMAGE_ITEM, OnGetImageItem);
+			Messenger.AddListener<ISFSObject> (UserEvents.REQUEST_IMAGE_ITEM, OnGetImageItem);
 		}
 	}
 

@@ -19,4 +19,5 @@ public class ServerEvent {
 	public const string CONNECTION_LOST = "CONNECTION_LOST";
 	public const string FORCE_RECONNECT = "FORCE_RECONNECT";
 	public const string LOGIN_TO_CURRENCY = "LOGIN_TO_CURRENCY";
+	public const string ADMIN_MESSAGE = "ADMIN_MESSAGE";
 }

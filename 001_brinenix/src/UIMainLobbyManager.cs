@@ -29,10 +29,10 @@ public class UIMainLobbyManager : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		Messenger.AddListener<int> (Constants.PAGE_CHANGE,ChangePage);
-		Messenger.AddListener (Constants.OPEN_LOBBY_MODE,OpenLobbyMode);
-		Messenger.AddListener (Constants.LOGOUT_COMPLETE,OnLogoutComplete);
-		Messenger.AddListener (Constants.CONNECTION_LOST,OnConnectionLost);
+		Messenger.AddListener<int> (UIMainLobbyEvent.PAGE_CHANGE,ChangePage);
+		Messenger.AddListener (UIMainLobbyEvent.OPEN_LOBBY_MODE,OpenLobbyMode);
+		Messenger.AddListener (ServerEvent.LOGOUT_COMPLETE,OnLogoutComplete);
+		Messenger.AddListener (ServerEvent.CONNECTION_LOST,OnConnectionLost);
 
 		UIHelper.AddTriggerButton (b_back, OnBackPage);
 
@@ -69,11 +69,11 @@ public class UIMainLobbyManager : MonoBehaviour
 		footer.SetActive (true);
 		MenuAnimationController.instance.AnimateCurrency ();
 		// The device back key is listened for only while the lobby is enabled.
-		Messenger.AddListener (Constants.DEVICE_BACK,OnDeviceBack);
+		Messenger.AddListener (AndroidEvent.DEVICE_BACK,OnDeviceBack);
 	}
 	void OnDisable()
 	{
-		Messenger.RemoveListener (Constants.DEVICE_BACK,OnDeviceBack);
+		Messenger.RemoveListener (AndroidEvent.DEVICE_BACK,OnDeviceBack);
 	}
 		
 	void OnBackPage()
@@ -88,7 +88,7 @@ public class UIMainLobbyManager : MonoBehaviour
 			case -1:
 				pageId = 0;
 				Close ();
-				Messenger.Broadcast (Constants.REQUEST_LOGOUT);
+				Messenger.Broadcast (UserEvents.REQUEST_LOGOUT);
 				MenuAnimationController.instance.AnimateLogin ();
 
 				break;

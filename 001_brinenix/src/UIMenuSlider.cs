@@ -126,13 +126,13 @@ public class UIMenuSlider : MonoBehaviour
 	void Sitout()
 	{
 		SoundManager.Instance.Play (SoundManager.FX_PRESS);
-		Messenger.Broadcast (Constants.REQUEST_SITTING_OUT);
+		Messenger.Broadcast (UserEvents.REQUEST_SITTING_OUT);
 	}
 
 	void ToLobby()
 	{
 		SoundManager.Instance.Play (SoundManager.FX_PRESS);
-		Messenger.Broadcast(Constants.LEAVE_ROOM);
+		Messenger.Broadcast(RoomEvents.LEAVE_ROOM);
 
 
 		// Sounds are stopped after the leave request is broadcast, so the press sound may be cut
@@ -153,7 +153,7 @@ public class UIMenuSlider : MonoBehaviour
 
 		if (rooms.Count <= 0)
 		{
-			Messenger.Broadcast<string>(Constants.OPEN_SPOPUP_OK, "ไม่พบห้องในlobby");
+			Messenger.Broadcast<string>(SingletonPopupEvent.OPEN_SPOPUP_OK, "ไม่พบห้องในlobby");
 			return;
 		}
 
@@ -166,7 +166,7 @@ public class UIMenuSlider : MonoBehaviour
 		var quickRoom = rooms.Find(r => r.PlayerList.Count < 5);
 
 		if (quickRoom == null || quickRoom.Id == GameManager.instance.roomId) {
-			Messenger.Broadcast<string>(Constants.OPEN_SPOPUP_OK, "ไม่พบห้องในlobby");
+			Messenger.Broadcast<string>(SingletonPopupEvent.OPEN_SPOPUP_OK, "ไม่พบห้องในlobby");
 			return;
 		}
 
@@ -175,7 +175,7 @@ public class UIMenuSlider : MonoBehaviour
 		// room from GameManager.
 		GameManager.instance.roomId = quickRoom.Id;
 
-		Messenger.Broadcast (Constants.REQUEST_CHANGE_ROOM);
+		Messenger.Broadcast (UserEvents.REQUEST_CHANGE_ROOM);
 
 	}
 

@@ -29,7 +29,7 @@ public class UIRoomList : MonoBehaviour
 		// Both actions need at least one bet's worth of currency. Otherwise a popup names chips or
 		// coins.
 		if (Player.Instance.currencyAmount < GameManager.instance.betCount) {
-			Messenger.Broadcast<string> (Constants.OPEN_SPOPUP_OK, "คุณมี"+tempStr+"ไม่พอ");
+			Messenger.Broadcast<string> (SingletonPopupEvent.OPEN_SPOPUP_OK, "คุณมี"+tempStr+"ไม่พอ");
 		} 
 		else 
 		{
@@ -43,12 +43,12 @@ public class UIRoomList : MonoBehaviour
 		
 		var tempStr= (GameManager.instance.currency == "CHIP")? "ชิป":"เหรียญ";
 		if (Player.Instance.currencyAmount < GameManager.instance.betCount) {
-			Messenger.Broadcast<string> (Constants.OPEN_SPOPUP_OK, "คุณมี"+tempStr+"ไม่พอ");
+			Messenger.Broadcast<string> (SingletonPopupEvent.OPEN_SPOPUP_OK, "คุณมี"+tempStr+"ไม่พอ");
 		} 
 		else 
 		{
 			// RoomList handles this broadcast and picks the room.
-			Messenger.Broadcast (Constants.JOIN_QUICK_MATCH);
+			Messenger.Broadcast (UserEvents.JOIN_QUICK_MATCH);
 		}
 
 	}

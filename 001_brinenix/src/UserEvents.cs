@@ -15,4 +15,7 @@ public class UserEvents {
 	public const string USER_LEAVE_ROOM = "USER_LEAVE_ROOM";
 	public const string REQUEST_LOGOUT = "REQUEST_LOGOUT";
 	public const string FORCE_LOGOUT = "FORCE_LOGOUT";
+	public const string LOGIN_REQUEST = "LOGIN_REQUEST";
+	public const string REQUEST_IMAGE_ITEM = "REQUEST_IMAGE_ITEM";
+	public const string REQUEST_ACTIVITY = "REQUEST_ACTIVITY";
 }

@@ -22,12 +22,12 @@ public class WELDENIALogin : MonoBehaviour
     {
         if(i_email.text.Length <= 0 || i_password.text.Length <= 0)
         {
-            Messenger.Broadcast<string>(EventStrings.OPEN_SPOPUP_OK, "กรุณาใส่ข้อมูลให้ครบ");
+            Messenger.Broadcast<string>(SingletonPopupEvent.OPEN_SPOPUP_OK, "กรุณาใส่ข้อมูลให้ครบ");
             return;
         }
 
-        Messenger.Broadcast<bool>(EventStrings.OPEN_GAME_LOADER, true);
-        Messenger.Broadcast<string,string,string>(EventStrings.LOGIN_REQUEST, i_email.text, i_password.text, Player.WELDENIA);
+        Messenger.Broadcast<bool>(PopupEvent.OPEN_GAME_LOADER, true);
+        Messenger.Broadcast<string,string,string>(UserEvents.LOGIN_REQUEST, i_email.text, i_password.text, Player.WELDENIA);
     }
 
     void SignUp()

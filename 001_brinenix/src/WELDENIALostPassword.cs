@@ -21,7 +21,7 @@ public class WELDENIALostPassword : MonoBehaviour
 
 	// Use this for initialization
 	void Awake () {
-		Messenger.AddListener(LoginEvent.SIGNUP_WITH_WELDENIA_MODE, LoginSignupZone);
+		Messenger.AddListener(Page.SIGNUP_WITH_WELDENIA_MODE, LoginSignupZone);
 	}
 
 	void OnDestroy(){
@@ -54,7 +54,7 @@ public class WELDENIALostPassword : MonoBehaviour
 		String errorMessage = objIn.GetUtfString("errorMessage");
 		if (errorMessage != null)
 		{
-			Messenger.Broadcast<string>(EventStrings.OPEN_SPOPUP_OK, objIn.GetUtfString("errorMessage"));
+			Messenger.Broadcast<string>(SingletonPopupEvent.OPEN_SPOPUP_OK, objIn.GetUtfString("errorMessage"));
 			return;
 		}
 
@@ -66,7 +66,7 @@ public class WELDENIALostPassword : MonoBehaviour
 
 		if (emailInput.text.Length <= 0 || passInput.text.Length <= 0)
 		{
-			Messenger.Broadcast<string>(EventStrings.OPEN_SPOPUP_OK, "กรุณาใส่ข้อมูลให้ครบ");
+			Messenger.Broadcast<string>(SingletonPopupEvent.OPEN_SPOPUP_OK, "กรุณาใส่ข้อมูลให้ครบ");
 			return;
 		}
 

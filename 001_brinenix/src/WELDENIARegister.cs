@@ -23,7 +23,7 @@ public class WELDENIARegister : MonoBehaviour
 
 	// Use this for initialization
 	void Awake () {
-		Messenger.AddListener(LoginEvent.SIGNUP_WITH_WELDENIA_MODE, LoginSignupZone);
+		Messenger.AddListener(Page.SIGNUP_WITH_WELDENIA_MODE, LoginSignupZone);
 	}
 
 	void OnDestroy(){
@@ -37,7 +37,7 @@ public class WELDENIARegister : MonoBehaviour
 	}
 
 	void OnEnable() {
-		Messenger.Broadcast<bool>(EventStrings.OPEN_GAME_LOADER,false);
+		Messenger.Broadcast<bool>(PopupEvent.OPEN_GAME_LOADER,false);
 	}
 
 	void LoginSignupZone(){
@@ -55,7 +55,7 @@ public class WELDENIARegister : MonoBehaviour
 		String errorMessage = objIn.GetUtfString("errorMessage");
 		if (errorMessage != null)
 		{
-			Messenger.Broadcast<string>(EventStrings.OPEN_SPOPUP_OK, objIn.GetUtfString("errorMessage"));
+			Messenger.Broadcast<string>(SingletonPopupEvent.OPEN_SPOPUP_OK, objIn.GetUtfString("errorMessage"));
 			return;
 		}
 
@@ -64,11 +64,11 @@ public class WELDENIARegister : MonoBehaviour
 		{
 			if (objIn.GetBool("success"))
 			{
-				Messenger.Broadcast<string>(EventStrings.OPEN_SPOPUP_OK, "The password was sent to your email box");
+				Messenger.Broadcast<string>(SingletonPopupEvent.OPEN_SPOPUP_OK, "The password was sent to your email box");
 			}
 			else
 			{
-				Messenger.Broadcast<string>(EventStrings.OPEN_SPOPUP_OK, "Password Recovery Error:" + objIn.GetUtfString("errorMessage"));
+				Messenger.Broadcast<string>(SingletonPopupEvent.OPEN_SPOPUP_OK, "Password Recovery Error:" + objIn.GetUtfString("errorMessage"));
 			}
 		}
 	
@@ -81,7 +81,7 @@ public class WELDENIARegister : MonoBehaviour
 
 		if (emailInput.text.Length <= 0 || passInput.text.Length <= 0)
 		{
-			Messenger.Broadcast<string>(EventStrings.OPEN_SPOPUP_OK, "กรุณาใส่ข้อมูลให้ครบ");
+			Messenger.Broadcast<string>(SingletonPopupEvent.OPEN_SPOPUP_OK, "กรุณาใส่ข้อมูลให้ครบ");
 			return;
 		}
 
