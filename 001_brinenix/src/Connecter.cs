@@ -360,6 +360,7 @@ public class Connecter : MonoBehaviour
         
         Messenger.AddListener<string, string, string>(PlayerEvent.PLAYER_REQUEST_LOGIN ,LoginGame);
         Messenger.AddListener<string, string, string>("LOGIN_REQUEST", LoginGame);
+        Messenger.AddListener<string, string, string>("FACEBOOK_LOGIN_REQUEST", LoginGame);
         
 
         Messenger.AddListener("LOGIN_WITH_WELDENIA", OnLoginWithNewSignup);
@@ -475,6 +476,8 @@ public class Connecter : MonoBehaviour
 		obj.PutInt ("coint_gold", 0);
 		obj.PutUtfString ("register_by", "facebook");
 		obj.PutInt ("status", 1);
+		Player.Instance.email = FacebookEx.Instance.fbProfile.email;
+		Player.Instance.password = FacebookEx.Instance.fbProfile.fbuid;
 		sfs.Send (new ExtensionRequest (CMD_SUBMIT, obj));
 		Player.Instance.isNewMember = true;
 	}

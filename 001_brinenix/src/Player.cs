@@ -70,7 +70,7 @@ public class Player : MonoBehaviour
     }
 
 	void Start () {
-        Messenger.AddListener(ChatServerEvent.CONNECTION_LOST, OnConnectionLost);
+        Messenger.AddListener(ServerEvent.CONNECTION_LOST, OnConnectionLost);
 		AddRequestDataListener ();
 	}
 
@@ -94,7 +94,7 @@ public class Player : MonoBehaviour
     public void SetPlayer(ISFSObject sfsObject)
 	{
         SFSObject userDataObj = (SFSObject)sfsObject.GetSFSArray("userData").GetSFSObject(0);
-        Messenger.AddListener<ISFSObject>(GameEvent.SEND_REWARD_CHIP, OnGetRewardChip);
+        Messenger.AddListener<ISFSObject>(GameEvents.SEND_REWARD_CHIP, OnGetRewardChip);
         if (loginMode == FACEBOOK)
         {
             fbuid = FacebookEx.Instance.fbProfile.fbuid;
@@ -124,6 +124,7 @@ public class Player : MonoBehaviour
         else
         {
             SavePlayerLogin(email, password, FACEBOOK);
+            loginMode = FACEBOOK;
         }
         GameManager.instance.currency = "CHIP";
 
@@ -136,7 +137,7 @@ public class Player : MonoBehaviour
 
         if (isNewMember)
         {
-            Messenger.Broadcast<string>(ChatEvent.ADMIN_MESSAGE, "สมัครสมาชิกใหม่ ได้รับ " + GameManager.instance.newMember_reward + " ชิป");
+            Messenger.Broadcast<string>(ServerEvent.ADMIN_MESSAGE, "สมัครสมาชิกใหม่ ได้รับ " + GameManager.instance.newMember_reward + " ชิป");
             if(loginMode == FACEBOOK)
             {
                 DBConnecter.instance.SendChipReward(fbuid, isNewMember ? 1 : 0);
@@ -152,7 +153,7 @@ public class Player : MonoBehaviour
         isNewMember = false;
         StartCoroutine(DelaySendToServer(user_id, InitNotification.instance.GetDeviceID()));
         DBConnecter.instance.UpdateRewardChip(user_id);
-        Messenger.Broadcast(GameEvent.OPEN_GAME_LOADER, false);
+        Messenger.Broadcast(PopupEvent.OPEN_GAME_LOADER, false);
     }
 
     void OnUpdateRewardChip(ISFSObject objIn)
@@ -218,8 +219,8 @@ public class Player : MonoBehaviour
         }
         CalculateLevel();
         UpdateDatabaseCurrency();
-        Messenger.Broadcast(ProfileEvent.UPDATE_PROFILE);
-        Messenger.Broadcast(RankingEvent.UPDATE_RANKING);
+        Messenger.Broadcast(PlayerEvent.UPDATE_PROFILE);
+        Messenger.Broadcast(PlayerEvent.UPDATE_RANKING);
     }
 
 	/*update currency amount to database*/
@@ -385,12 +386,12 @@ public class Player : MonoBehaviour
 
     void OnGetRewardChip(ISFSObject ObjIn)
     {
-        Messenger.RemoveListener<ISFSObject>(GameEvent.SEND_REWARD_CHIP, OnGetRewardChip);
+        Messenger.RemoveListener<ISFSObject>(GameEvents.SEND_REWARD_CHIP, OnGetRewardChip);
         int isMember = ObjIn.GetInt("isMember");
         int result = ObjIn.GetInt("result");
         if(isMember == 0)
         {
-            Messenger.Broadcast<string>(ChatEvent.ADMIN_MESSAGE, "ได้รับ " + GameManager.instance.login_reward + " ชิป");
+            Messenger.Broadcast<string>(ServerEvent.ADMIN_MESSAGE, "ได้รับ " + GameManager.instance.login_reward + " ชิป");
         }
         UpdateCurrencyAmount(GameManager.instance.login_reward);
     }

@@ -36,11 +36,12 @@ public class UILoginManager : MonoBehaviour {
 	{
 		Messenger.AddListener(ServerEvent.CONNECT_COMPLETE,OnConnectionComplete);
 		Messenger.AddListener(PlayerEvent.PLAYER_LOGIN_COMPLETED, OnLoginComplete);
-		Messenger.AddListener (EventStrings.LOGOUT_COMPLETE, OnLogoutComplete);
+		Messenger.AddListener (ServerEvent.LOGOUT_COMPLETE, OnLogoutComplete);
 		Messenger.AddListener ("CONNECTION_LOST", OpenMainPage);
 		Messenger.AddListener (PageSelecter.WELDENIA_REGISTER, OpenPageRegister);
 		UIHelper.AddTriggerButton (b_back, OnbackPage);
-		Messenger.AddListener (EventStrings.DEVICE_BACK,OnDeviceBack);
+		Messenger.AddListener (AndroidEvent.DEVICE_BACK,OnDeviceBack);
+		Messenger.AddListener<FBProfile> (ServerEvent.LOGIN_WITH_FACEBOOK, FacebookLoginRequest);
 	}
 
 	void OnDestroy() 
@@ -53,7 +54,7 @@ public class UILoginManager : MonoBehaviour {
 
 	void OnDisable()
 	{
-		Messenger.RemoveListener(EventStrings.DEVICE_BACK,OnDeviceBack);
+		Messenger.RemoveListener(AndroidEvent.DEVICE_BACK,OnDeviceBack);
 	}
 
 	void OnDeviceBack()
@@ -65,7 +66,7 @@ public class UILoginManager : MonoBehaviour {
 	void LoginFacebook () 
 	{
 		FacebookEx.Instance.Login ();
-		Messenger.Broadcast<bool>(EventStrings.OPEN_GAME_LOADER,true);
+		Messenger.Broadcast<bool>(PopupEvent.OPEN_GAME_LOADER,true);
 	}
 
 	void OnLogoutComplete(){
@@ -110,7 +111,7 @@ public class UILoginManager : MonoBehaviour {
 		b_back.gameObject.SetActive (true);
 		page_index = 2;
 		Player.Instance.serverStatus = "SIGNUP_WITH_WELDENIA";
-		Messenger.Broadcast (LoginEvent.SIGNUP_WITH_WELDENIA_MODE);
+		Messenger.Broadcast (Page.SIGNUP_WITH_WELDENIA_MODE);
 		MenuAnimationController.instance.FadeDownObject (p_register);
 	}	
 	
@@ -123,7 +124,7 @@ public class UILoginManager : MonoBehaviour {
 		b_back.gameObject.SetActive (true);
 		page_index = 3;
 		Player.Instance.serverStatus = "SIGNUP_WITH_WELDENIA";
-		Messenger.Broadcast (LoginEvent.SIGNUP_WITH_WELDENIA_MODE);
+		Messenger.Broadcast (Page.SIGNUP_WITH_WELDENIA_MODE);
 		MenuAnimationController.instance.FadeDownObject (p_forgot_pass);
 	}
 
@@ -134,13 +135,13 @@ public class UILoginManager : MonoBehaviour {
 						break;
 				case WELDENIA_LOGIN_PAGE :
 						Player.Instance.serverStatus = "BACK_TO_SIGNUP_PAGE";
-						Messenger.Broadcast (EventStrings.REQUEST_LOGOUT);
+						Messenger.Broadcast (UserEvents.REQUEST_LOGOUT);
 						OpenPageWELDENIALogin ();
 						break;
 
 				case FORGOT_PASSWORD_PAGE :
 						Player.Instance.serverStatus = "BACK_TO_SIGNUP_PAGE";
-						Messenger.Broadcast (EventStrings.REQUEST_LOGOUT);
+						Messenger.Broadcast (UserEvents.REQUEST_LOGOUT);
 						OpenPageWELDENIALogin ();
 						break;
 		}
@@ -164,7 +165,7 @@ public class UILoginManager : MonoBehaviour {
 
 	void FacebookLoginRequest(FBProfile profile){
 		Player.Instance.serverStatus = "LOGIN_WITH_FACEBOOK";
-		email = profile.fbuid + "@players.example";		
-		sfs.Send(new LoginRequest(email, profile.fbuid , loginZone));
+		email = profile.email;
+		Messenger.Broadcast<string, string, string>("FACEBOOK_LOGIN_REQUEST", email, profile.fbuid, Player.FACEBOOK);
 	}
 }

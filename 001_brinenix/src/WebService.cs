@@ -17,9 +17,11 @@ public class WebService : MonoBehaviour
         }
     }
 
+    public string notificationUrl = "http://127.0.0.1:8080/backend/index.php/notify/createnotification_android";
+
     public void Request_NotificationTranfer(int user_id, int isGold, int amount)
     {
-        string url = "http://203.0.113.10/backend/index.php/notify/createnotification_android";
+        string url = notificationUrl;
         StartCoroutine(WebRequest_NotificationTranfer(user_id, isGold, amount, url));
     }
 
