@@ -29,12 +29,11 @@ public class DiaMondmanager : MonoBehaviour {
 
 	/// <summary>
 	/// Returns false when the seat already holds a gem or the gem is taken; on success the gem and
-	/// the seat record each other. A seat holding gem id 0 passes the first check, since only ids
-	/// above 0 count as already chosen.
+	/// the seat record each other.
 	/// </summary>
 	public bool DiamondSelect (Diamond diamond, brinenix.Seat s)
 	{
-		if (s.chooseDiamondId > 0) {
+		if (s.chooseDiamondId >= 0) {
 			return false;
 		}
 		if (diamond.isSelect) {

@@ -141,7 +141,7 @@ public class GamePlayManager : MonoBehaviour
         sfs.RemoveEventListener(SFSEvent.PUBLIC_MESSAGE, OnReceiveMessage);
         sfs.RemoveEventListener(SFSEvent.ADMIN_MESSAGE, OnAdMinMessage);
         sfs.RemoveEventListener(SFSEvent.MODERATOR_MESSAGE, OnModeratorMessage);
-        sfs.AddEventListener(SFSEvent.LOGOUT, OnLogout);
+        sfs.RemoveEventListener(SFSEvent.LOGOUT, OnLogout);
         isConnect = false;
     }
 
@@ -449,7 +449,7 @@ public class GamePlayManager : MonoBehaviour
     {
 
         Seat seat = SeatRemote(sfs.MySelf);
-        if (seat.playing != 1)
+        if (seat == null || seat.playing != 1)
             return;
 
 
@@ -825,7 +825,6 @@ public class GamePlayManager : MonoBehaviour
     {
         int _isGold = objIn.GetInt("isGold");
         int _num = objIn.GetInt("num");
-        Player.Instance.UpdateCurrencyAmount(jackpot);
         Seat seat = SeatRemote(sfs.MySelf);
         if (seat != null)
         {

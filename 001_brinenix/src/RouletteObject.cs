@@ -57,10 +57,11 @@ public class RouletteObject : MonoBehaviour
 		// Runs after the spin update, so the final frame still shows a gem before the component
 		// disables itself and all audio stops.
 		if (speed >= 0) {
-			isSpin = false;
 			this.enabled = false;
 			MusicManager.Instance.Stop ();
 			SoundManager.Instance.StopAllSound ();
+			if (isSpin) Messenger.Broadcast<int> ("ROULETTE_STOP", gemIndex);
+			isSpin = false;
 		}
 		if (rigid.IsSleeping () && isSpin) {
 			Debug.Log (Time.time);
