@@ -54,9 +54,9 @@ public class Connecter : MonoBehaviour
         AssetManager.LoadAsset();
 		if (Player.Instance.isLogin && SmartFoxConnection.Connection != null) {
 			if (!SmartFoxConnection.Connection.IsConnected) {
+				sfs = SmartFoxConnection.Connection;
 				AddMessengerListener();
 				AddSmartfoxListener ();
-				sfs = SmartFoxConnection.Connection;
 				sfs.Connect ();
 			} else {
 				SceneConnect ();
@@ -175,7 +175,7 @@ public class Connecter : MonoBehaviour
         }
         else
         {
-            Messenger.Broadcast("OPEN_SPOPUP_OK", e.Params["errorMessage"]);
+            Messenger.Broadcast("OPEN_SPOPUP_OK", (string)e.Params["errorMessage"]);
         }
     }
 

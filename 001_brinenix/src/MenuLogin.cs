@@ -78,7 +78,7 @@ public class MenuLogin : MonoBehaviour
 
     void GotoLogin ()
     {
-	Messenger.Broadcast<string,string>("LOGIN_REQUEST",nameInput.text,passInput.text);
+	Messenger.Broadcast<string,string,string>("LOGIN_REQUEST",nameInput.text,passInput.text,Player.WELDENIA);
     
 
     }

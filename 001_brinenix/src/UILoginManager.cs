@@ -54,7 +54,7 @@ public class UILoginManager : MonoBehaviour {
 
 	void OnDisable()
 	{
-		Messenger.RemoveListener(AndroidEvent.DEVICE_BACK,OnDeviceBack);
+		// The back key stays listened to from Start (after a logout too): OnDeviceBack checks b_back.
 	}
 
 	void OnDeviceBack()

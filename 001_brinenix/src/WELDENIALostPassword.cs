@@ -35,7 +35,7 @@ public class WELDENIALostPassword : MonoBehaviour
 	void LoginSignupZone(){
 		sfs = SmartFoxConnection.Connection;
 
-		sfs.Send(new LoginRequest(string.Empty, string.Empty, "Signup"));
+		// The Signup login is WELDENIARegister's, which answers the same event and sends the recovery too.
 		sfs.AddEventListener(SFSEvent.EXTENSION_RESPONSE, OnSignupExtensionResponse);
 	}
 
