@@ -169,6 +169,7 @@ public class UIMainLobbyManager : MonoBehaviour
 	}
 
 	void OnLogoutComplete(){
+		pageId = 0;
 		Close ();
 	}
 
