@@ -228,6 +228,14 @@ public class GamePlayManager : MonoBehaviour
                 break;
             case "ADD_ITEM":
                 Messenger.Broadcast<ISFSObject>("ADD_ITEM", objIn);
+                // The accessory's price leaves the seat as a transfer's total does.
+                OnTranferCallbackComplete(objIn.GetInt(GameManager.instance.currency == "GOLD" ? "gold" : "chip"), GameManager.instance.currency == "GOLD");
+                break;
+            case "REQUEST_MY_ITEM":
+                Messenger.Broadcast<ISFSObject>("REQUEST_MY_ITEM", objIn);
+                break;
+            case "USE_ITEM":
+                Player.Instance.item_id_in_use = objIn.GetInt("item_id");
                 break;
             case "REMOVE_HISTORY_ITEM":
                 Messenger.Broadcast<ISFSObject>("REMOVE_HISTORY_ITEM", objIn);
@@ -486,6 +494,8 @@ public class GamePlayManager : MonoBehaviour
     void UpDateMyCurrency()
     {
         Seat seat = SeatRemote(sfs.MySelf);
+        if (seat == null)
+            return;
         Player.Instance.currencyAmount = seat.amount;
         PrepareUserVariables();
         SetUserVariable("currency", seat.amount);

@@ -63,8 +63,9 @@ public class PopupMail : MonoBehaviour
         b_server.image.sprite = spriteActive[1];
         b_friend.image.sprite = spriteActive[0];
         DBConnecter.instance.RequestMail(Player.Instance.user_id, MAIL_SYSTEM, 1);
-        // Opening the friend tab fires two requests; both replies add rows to the same list.
+        // Opening the friend tab fires three requests; all replies add rows to the same list.
         OpenMailTranferReceiver();
+        OpenMailTranferSender();
     }
 
     void OpenMailTranferReceiver()
@@ -181,10 +182,6 @@ public class PopupMail : MonoBehaviour
         SortMailList();
     }
 
-    /// <summary>
-    /// Rows built here are never sorted or parented in this method; they only appear once a later
-    /// SortMailList runs.
-    /// </summary>
     void OnSendDataTranfer(ISFSObject objIn)
     {
         SFSArray res = (SFSArray)objIn.GetSFSArray("data");
@@ -206,6 +203,7 @@ public class PopupMail : MonoBehaviour
             go.GetComponent<ButtonMail>().SetDataMailSendTranfer(tranferId, receiverId, isGold, amount, time);
             mailList.Add(go);
         }
+        SortMailList();
     }
 
     void ClearList()

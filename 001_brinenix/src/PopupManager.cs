@@ -243,6 +243,7 @@ public class PopupManager : MonoBehaviour
 		p_profileFriend.GetComponent<PopupProfileGamePlay> ().name_txt.text = friend.display_name;
 		p_profileFriend.GetComponent<PopupProfileGamePlay> ().rawImage.texture = friend.texture;
 		p_profileFriend.GetComponent<PopupProfileGamePlay> ().playerName = friend.playerName;
+		p_profileFriend.GetComponent<PopupProfileGamePlay> ().avatarUrl = friend.imgUrl;
 		p_profileFriend.SetActive (true);
 	}
 

@@ -150,7 +150,7 @@ public class PopupTranfer : PopupAccept
         WebService.instance.Request_NotificationTranfer(receiver_id, istype, amount);
 
         Messenger.Broadcast<string>("OPEN_SPOPUP_OK", "โอนสำเร็จ");
-        Messenger.Broadcast<int, bool>("TRANFER_COMPLETE", amount, _isGold);
+        Messenger.Broadcast<int, bool>("TRANFER_COMPLETE", total, _isGold);
     }
 
     IEnumerator LoadImage(string url)

@@ -13,6 +13,14 @@ public class ShopAccessory : MonoBehaviour
     void Start()
     {
         Messenger.AddListener<ISFSObject>("REQUEST_ACCESSORY_ITEM", OnReceiveDataAccessory);
+        Messenger.AddListener<ISFSObject>("ADD_ITEM", OnAddItem);
+    }
+
+    // The server took the accessory's price: the player's balance follows.
+    private void OnAddItem(ISFSObject objIn)
+    {
+        Player.Instance.AddCurrenyFormBuyChip("CHIP", -objIn.GetInt("chip"));
+        Player.Instance.AddCurrenyFormBuyChip("GOLD", -objIn.GetInt("gold"));
     }
     private void OnEnable()
     {
