@@ -189,13 +189,16 @@ public class TableTests : GameTest
 		bob.Sfs.ProcessEvents ();
 		Assert.Contains ("\n      Chip(Clone) <imgChip>", Seat (4)); // chips fly over the seats to bob's
 		Assert.Contains (bob.Got, g => g.StartsWith ("SEND_CHIP_TO_PLAYER") && g.Contains ("chipAmount: 1000"));
+		Run ("wait 3");
+		Assert.Contains ("currency_txt \"48.5K\"", Seat (0)); // the sender pays
+		Assert.Equal (48500, GameSetup.Data.Accounts [0].Chip);
 		var o = new SFSObject ();
 		o.PutInt ("sender", 1);
 		o.PutInt ("recieve", 0);
 		o.PutInt ("chipAmount", 5000);
 		bob.Send (new ExtensionRequest ("SEND_CHIP_TO_PLAYER", o, bob.Room));
 		Run ("wait 3");
-		Assert.Contains ("currency_txt \"54.5K\"", Seat (0));
+		Assert.Contains ("currency_txt \"53.5K\"", Seat (0));
 		NoExceptions ();
 	}
 

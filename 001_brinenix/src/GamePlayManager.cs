@@ -797,7 +797,9 @@ public class GamePlayManager : MonoBehaviour
         Seat seat = SeatRemote(sfs.MySelf);
         if (seat != null)
         {
-            if(seat.seatId == recieveId)
+            if(seat.seatId == sendId)
+                amount = seat.seatId == recieveId ? 0 : -amount;
+            if(seat.seatId == recieveId || seat.seatId == sendId)
             {
                 seat.SetCurrency(Player.Instance.currencyAmount + amount, Player.Instance.currencyAmount);
                 Player.Instance.UpdateCurrencyAmount(amount);
