@@ -69,17 +69,19 @@ public class AccountTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_FacebookLoginRegistersANewPlayerThenLogsInTheKnownOne ()
+	public void Job05_FacebookLoginAfterAnEmailLoginRegistersANewPlayerThenLogsInTheKnownOne ()
 	{
-		Run ("wait 2", "click b_facebook", "wait 4");
+		Register ("carol@example.com", "pw1");
+		Logout ();
+		Run ("click b_facebook", "wait 4");
 		Assert.Contains ("name_txt \"Somchai\"", Screen);
-		Assert.Contains ("chip_txt \"51K\"", Screen); // new-member reward and the Facebook login reward
-		Assert.Equal ("facebook", GameSetup.Data.Accounts.Single ().RegisterBy);
+		Assert.Contains ("chip_txt \"51K\"", Screen); // new-member reward and the Facebook login reward, once
+		Assert.Equal ("facebook", GameSetup.Data.Accounts.Last ().RegisterBy);
 		Logout ();
 		Run ("click b_facebook", "wait 4");
 		Assert.Contains ("chip_txt \"52K\"", Screen);
 		Assert.Contains ("message \"ได้รับ 1000 ชิป\"", Screen);
-		Assert.Single (GameSetup.Data.Accounts);
+		Assert.Equal (2, GameSetup.Data.Accounts.Count);
 		NoExceptions ();
 	}
 

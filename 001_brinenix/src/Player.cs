@@ -94,7 +94,6 @@ public class Player : MonoBehaviour
     public void SetPlayer(ISFSObject sfsObject)
 	{
         SFSObject userDataObj = (SFSObject)sfsObject.GetSFSArray("userData").GetSFSObject(0);
-        Messenger.AddListener<ISFSObject>(GameEvents.SEND_REWARD_CHIP, OnGetRewardChip);
         if (loginMode == FACEBOOK)
         {
             fbuid = FacebookEx.Instance.fbProfile.fbuid;
@@ -135,6 +134,8 @@ public class Player : MonoBehaviour
             sfs.Send(new InitBuddyListRequest());
         }
 
+        if (loginMode == FACEBOOK)
+            Messenger.AddListener<ISFSObject>(GameEvents.SEND_REWARD_CHIP, OnGetRewardChip);
         if (isNewMember)
         {
             Messenger.Broadcast<string>(ServerEvent.ADMIN_MESSAGE, "สมัครสมาชิกใหม่ ได้รับ " + GameManager.instance.newMember_reward + " ชิป");
