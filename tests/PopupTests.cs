@@ -129,7 +129,25 @@ public class PopupTests : GameTest
 		BobAddsAlice ();
 		Run ("click b_friens", "wait 1");
 		Assert.Contains ("ButtonFriend(Clone)\n          name_txt \"alice\"", Screen);
-		Assert.Contains ("Facebook stand-in: would invite", Logged ("click b_invite", "wait 1"));
+		Run ("click b_close");
+		Logout ();
+		Run ("click b_facebook", "wait 4", "click b_friens", "wait 1"); // Somchai, whose dialog picks 100000000000002
+		Assert.Contains ("would invite 100000000000002", Logged ("click b_invite", "wait 1"));
+		Run ("click b_close");
+		Logout ();
+		string was = Facebook.Unity.FB.SettingsFile, friend = Path.GetTempFileName ();
+		File.WriteAllText (friend, "{ \"fbuid\": \"100000000000002\", \"first_name\": \"Mali\" }");
+		try {
+			Facebook.Unity.FB.SettingsFile = friend;
+			Run ("click b_facebook", "wait 4");
+			Logout ();
+		} finally {
+			Facebook.Unity.FB.SettingsFile = was;
+			File.Delete (friend);
+		}
+		Run ("click b_facebook", "wait 4", "click b_friens", "wait 1", "click b_invite_list", "wait 1");
+		Assert.Contains ("name_txt \"Mali\"", Screen);
+		Assert.Contains ("amount_txt \"500\"", Screen);
 		NoExceptions ();
 	}
 

@@ -1,10 +1,12 @@
 // Facebook SDK stand-in (not the Facebook SDK): signs in the user that facebook.json beside the
 // program names (fbuid, first_name, email); with none named every login answers "cancelled".
-// Share, invite and photo posts are written to the log instead of being posted. Answers arrive in
-// a later frame, as the SDK's do.
+// The invite dialog picks the friends it names ("friends", Facebook ids; none: nobody). Share,
+// invite and photo posts are written to the log instead of being posted. Answers arrive in a later
+// frame, as the SDK's do.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
 using UnityEngine;
 
@@ -35,7 +37,7 @@ namespace Facebook.Unity
 
 	public static class FB
 	{
-		/// <summary>The settings file: {"fbuid": "...", "first_name": "...", "email": "..."}.</summary>
+		/// <summary>The settings file: {"fbuid": "...", "first_name": "...", "email": "...", "friends": ["..."]}.</summary>
 		public static string SettingsFile = Path.Combine (AppContext.BaseDirectory, "facebook.json");
 
 		static Dictionary<string, string> user;
@@ -98,29 +100,39 @@ namespace Facebook.Unity
 			});
 		}
 
-		/// <summary>The stand-in has no friend picker: nobody is invited.</summary>
+		/// <summary>With no one named, the dialog picks the settings file's friends.</summary>
 		public static void AppRequest (string message, IEnumerable<string> to, string title, FacebookDelegate<IAppRequestResult> callback)
 		{
+			string[] picked = (to ?? Friends ()).ToArray ();
 			Later (() => {
-				Debug.Log ("Facebook stand-in: would invite " + (to == null ? "(friends picked in the dialog)" : string.Join (",", to)) + " \"" + title + "\" \"" + message + "\"");
-				callback (new Result { To = to ?? new string[0] });
+				Debug.Log ("Facebook stand-in: would invite " + string.Join (",", picked) + " \"" + title + "\" \"" + message + "\"");
+				callback (new Result { To = picked });
 			});
+		}
+
+		static Dictionary<string, JsonElement> Settings ()
+		{
+			return File.Exists (SettingsFile) ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>> (File.ReadAllText (SettingsFile)) : null;
 		}
 
 		static Dictionary<string, string> ReadSettings ()
 		{
-			if (!File.Exists (SettingsFile)) return null;
-			Dictionary<string, string> named = JsonSerializer.Deserialize<Dictionary<string, string>> (File.ReadAllText (SettingsFile));
+			Dictionary<string, JsonElement> named = Settings ();
 			if (named == null || string.IsNullOrEmpty (Value (named, "fbuid"))) return null;
-			named ["first_name"] = Value (named, "first_name");
-			named ["email"] = Value (named, "email");
-			return named;
+			return new[] { "fbuid", "first_name", "email" }.ToDictionary (k => k, k => Value (named, k));
 		}
 
-		static string Value (Dictionary<string, string> d, string key)
+		static string[] Friends ()
 		{
-			string v;
-			return d.TryGetValue (key, out v) && v != null ? v : "";
+			Dictionary<string, JsonElement> named = Settings ();
+			JsonElement v;
+			return named != null && named.TryGetValue ("friends", out v) ? v.EnumerateArray ().Select (f => f.GetString ()).ToArray () : new string[0];
+		}
+
+		static string Value (Dictionary<string, JsonElement> d, string key)
+		{
+			JsonElement v;
+			return d.TryGetValue (key, out v) && v.ValueKind == JsonValueKind.String ? v.GetString () : "";
 		}
 
 		static void Later (Action answer)
