@@ -46,7 +46,7 @@ public static class App
 			return "";
 		case "wait":
 			float s;
-			if (!float.TryParse (arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out s))
+			if (!Number (arg, out s))
 				return "wait SECONDS\n";
 			Engine.Wait (s);
 			return "";
@@ -61,15 +61,18 @@ public static class App
 	}
 
 	/// <summary>Clicks the active button named NAME (the top one, the last in the hierarchy), else an active
-	/// clickable object of that name, else the active button that shows NAME as its text.</summary>
+	/// clickable object of that name, else the active button that shows NAME as its text; else, for "NAME TEXT",
+	/// the object NAME inside the row that shows TEXT.</summary>
 	public static string Click (string name)
 	{
 		var all = Active ().ToList ();
-		var b = all.LastOrDefault (g => g.name == name && Usable (g.GetComponent<Button> ()))?.GetComponent<Button> ();
-		GameObject target = b == null ? all.LastOrDefault (g => g.name == name && Clickable (g)) : null;
-		if (b == null && target == null)
-			b = all.Where (g => Usable (g.GetComponent<Button> ()) && g.GetComponentsInChildren<Text> ().Any (t => t.text.Trim () == name))
-				.Select (g => g.GetComponent<Button> ()).LastOrDefault ();
+		GameObject target = Named (all, name) ?? all.LastOrDefault (g => Usable (g.GetComponent<Button> ()) &&
+			g.GetComponentsInChildren<Text> ().Any (t => t.text.Trim () == name));
+		string[] inRow = name.Split (new[] { ' ' }, 2);
+		var shown = target != null || inRow.Length < 2 ? null : all.FirstOrDefault (g => g.GetComponent<Text> ()?.text.Trim () == inRow [1]);
+		for (var row = shown?.transform; target == null && row != null; row = row.parent)
+			target = Named (all.Where (g => Under (g.transform, row)), inRow [0]);
+		var b = Usable (target?.GetComponent<Button> ()) ? target.GetComponent<Button> () : null;
 		string said = "";
 		if (b != null) {
 			if (b.interactable)
@@ -87,19 +90,42 @@ public static class App
 		return said;
 	}
 
+	/// <summary>The active button named NAME (the top one), else an active clickable object of that name.</summary>
+	static GameObject Named (IEnumerable<GameObject> among, string name)
+	{
+		return among.LastOrDefault (g => g.name == name && Usable (g.GetComponent<Button> ())) ?? among.LastOrDefault (g => g.name == name && Clickable (g));
+	}
+
+	static bool Under (Transform t, Transform row)
+	{
+		for (; t != null; t = t.parent)
+			if (t == row)
+				return true;
+		return false;
+	}
+
+	/// <summary>Types TEXT into the active input field NAME and ends the edit, or moves the active slider NAME to the value TEXT.</summary>
 	public static string Type (string name, string text)
 	{
 		var f = Active ().Select (g => g.GetComponent<InputField> ()).LastOrDefault (i => i != null && i.isActiveAndEnabled && i.name == name);
+		var slider = Active ().Select (g => g.GetComponent<Slider> ()).LastOrDefault (i => i != null && i.isActiveAndEnabled && i.name == name);
+		float value;
 		string said = "";
-		if (f == null)
-			said = "no such input: " + name + "\n";
-		else {
+		if (f != null) {
 			f.text = text;
 			f.onValueChanged.Invoke (text);
 			f.onEndEdit.Invoke (text);
-		}
+		} else if (slider != null && Number (text, out value))
+			slider.value = value;
+		else
+			said = (slider == null ? "no such input: " : "not a number for the slider: ") + name + "\n";
 		Tap ();
 		return said;
+	}
+
+	static bool Number (string text, out float value)
+	{
+		return float.TryParse (text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value);
 	}
 
 	/// <summary>A tap lasts two frames: what it opens has started (run Start) before the next command.</summary>
@@ -150,6 +176,9 @@ public static class App
 		var raw = go.GetComponent<RawImage> ();
 		if (raw != null && raw.enabled && raw.texture != null)
 			s.Append (" <").Append (raw.texture.name == "" ? "texture" : raw.texture.name).Append ('>');
+		var slider = go.GetComponent<Slider> ();
+		if (slider != null && slider.isActiveAndEnabled)
+			s.Append (" [slider] ").Append (slider.value.ToString (System.Globalization.CultureInfo.InvariantCulture));
 		var b = go.GetComponent<Button> ();
 		if (Usable (b))
 			s.Append (b.interactable ? " [button]" : " [button, off]");

@@ -2,6 +2,7 @@
 // transfer, problem, info, activities, settings, share, device id), then the rules they rest on.
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using GameServer;
 using Soomla.Store;
@@ -43,13 +44,6 @@ public class PopupTests : GameTest
 	static int Count (string what)
 	{
 		return Screen.Split (new[] { what }, StringSplitOptions.None).Length - 1;
-	}
-
-	/// <summary>The delete button of the first row (rows share their buttons' names, so `click` takes the last).</summary>
-	static void DeleteFirst (string row)
-	{
-		GameObject.Find (row + "/b_close").GetComponent<Button> ().onClick.Invoke ();
-		Run ("wait 1");
 	}
 
 	/// <summary>bob finds alice in the "everyone" ranking, adds her as a friend from her profile and closes them.</summary>
@@ -206,6 +200,10 @@ public class PopupTests : GameTest
 		Assert.Equal (2, Count ("ButtonHistory(Clone)"));
 		Assert.Contains ("ได้ซื้อชิปจำนวน 600K ชิป", Screen);
 		Assert.Contains ("ได้ซื้อเหรียญจำนวน 3K เหรียญ", Screen);
+		Run ("click b_close ได้ซื้อชิปจำนวน 600K ชิป", "wait 1");
+		Assert.Equal (1, Count ("ButtonHistory(Clone)"));
+		Assert.DoesNotContain ("600K", Screen);
+		Assert.Equal (1, GameSetup.Data.Purchases.Single ().IsGold); // the gold one stays
 		NoExceptions ();
 	}
 
@@ -217,9 +215,10 @@ public class PopupTests : GameTest
 		Assert.Equal (3, Count ("ButtonAccessory(Clone)"));
 		Run ("click 50,000 ชิป", "click b_ok", "wait 1");
 		Assert.Contains ("chip_txt \"0\"", Screen);
-		Run ("click b_close", "click b_profile", "wait 1");
-		Assert.Contains ("date \"6 วัน\"", Screen);
-		Run ("click Item(Clone)");
+		Paid ("gold_3k");
+		Run ("click b_access", "wait 1", "click 500 เหรียญ", "click b_ok", "wait 1", "click b_close", "click b_profile", "wait 1");
+		Assert.Equal (2, Count ("Item(Clone)"));
+		Run ("click Item(Clone) 6 วัน"); // the first row's: the crown
 		Assert.Contains ("ต้องการใช้งานหรือไม่", Screen);
 		Run ("click b_ok", "wait 1");
 		Assert.Equal (1, GameSetup.Data.Accounts [0].ItemInUse);
@@ -297,9 +296,8 @@ public class PopupTests : GameTest
 		Register ("alice@example.com", "secret1");
 		Run ("click b_setting", "wait 1");
 		Assert.Contains ("name_txt \"alice\"", Screen);
-		UnityEngine.Object.FindObjectOfType<PopupSetting> ().sound.value = 0.25f;
-		Run ("click b_close", "click b_setting", "wait 1");
-		Assert.Equal (0.25f, UnityEngine.Object.FindObjectOfType<PopupSetting> ().sound.value);
+		Run ("type sound 0.25", "click b_close", "click b_setting", "wait 1");
+		Assert.Contains ("sound [slider] 0.25", Screen);
 		Assert.Equal (0.25f, SoundManager.Instance.GetVolumePreference ());
 		Assert.Contains ("Application.OpenURL: market://details?id=com.weldenia.diamondplus", Logged ("click b_rating"));
 		NoExceptions ();
@@ -378,26 +376,18 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void DeletingMailAndHistoryRowsRemovesThem ()
+	public void DeletingMailRowsRemovesThem ()
 	{
 		AliceAndBob ();
 		BobAddsAlice ();
-		Paid ("chip_600k");
-		Paid ("gold_3k");
 		Run ("click b_profile", "click b_tranfer", "wait 1");
 		Transfer ("1001", "1000");
 		Run ("click b_ok", "wait 1", "click b_ok", "click b_close", "click b_mail", "wait 1");
 		Assert.Equal (2, Count ("ButtonMail(Clone)"));
-		DeleteFirst ("ButtonMail(Clone)");
+		Run ("click b_close คุณได้เป็นเพื่อนกับ alice", "wait 1");
 		Assert.Equal (1, Count ("ButtonMail(Clone)"));
-		DeleteFirst ("ButtonMail(Clone)");
-		Run ("click b_close", "click b_mail", "wait 1");
+		Run ("click b_close โอนชิป ID 1001 จำนวน 1K ชิป", "wait 1", "click b_close", "click b_mail", "wait 1");
 		Assert.Equal (0, Count ("ButtonMail(Clone)"));
-		Run ("click b_close", "click b_shop", "wait 1", "click b_history", "wait 1");
-		DeleteFirst ("ButtonHistory(Clone)");
-		Assert.Equal (1, Count ("ButtonHistory(Clone)"));
-		Run ("click b_chip", "click b_history", "wait 1");
-		Assert.Equal (1, Count ("ButtonHistory(Clone)"));
 		NoExceptions ();
 	}
 
