@@ -71,7 +71,7 @@ public static class App
 		string[] inRow = name.Split (new[] { ' ' }, 2);
 		var shown = target != null || inRow.Length < 2 ? null : all.FirstOrDefault (g => g.GetComponent<Text> ()?.text.Trim () == inRow [1]);
 		for (var row = shown?.transform; target == null && row != null; row = row.parent)
-			target = Named (all.Where (g => Under (g.transform, row)), inRow [0]);
+			target = Named (row.GetComponentsInChildren<Transform> ().Select (t => t.gameObject), inRow [0]);
 		var b = Usable (target?.GetComponent<Button> ()) ? target.GetComponent<Button> () : null;
 		string said = "";
 		if (b != null) {
@@ -94,14 +94,6 @@ public static class App
 	static GameObject Named (IEnumerable<GameObject> among, string name)
 	{
 		return among.LastOrDefault (g => g.name == name && Usable (g.GetComponent<Button> ())) ?? among.LastOrDefault (g => g.name == name && Clickable (g));
-	}
-
-	static bool Under (Transform t, Transform row)
-	{
-		for (; t != null; t = t.parent)
-			if (t == row)
-				return true;
-		return false;
 	}
 
 	/// <summary>Types TEXT into the active input field NAME and ends the edit, or moves the active slider NAME to the value TEXT.</summary>
