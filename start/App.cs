@@ -99,8 +99,9 @@ public static class App
 	/// <summary>Types TEXT into the active input field NAME and ends the edit, or moves the active slider NAME to the value TEXT.</summary>
 	public static string Type (string name, string text)
 	{
-		var f = Active ().Select (g => g.GetComponent<InputField> ()).LastOrDefault (i => i != null && i.isActiveAndEnabled && i.name == name);
-		var slider = Active ().Select (g => g.GetComponent<Slider> ()).LastOrDefault (i => i != null && i.isActiveAndEnabled && i.name == name);
+		var all = Active ().ToList ();
+		var f = all.Select (g => g.GetComponent<InputField> ()).LastOrDefault (i => i != null && i.isActiveAndEnabled && i.name == name);
+		var slider = all.Select (g => g.GetComponent<Slider> ()).LastOrDefault (i => i != null && i.isActiveAndEnabled && i.name == name);
 		float value;
 		string said = "";
 		if (f != null) {
