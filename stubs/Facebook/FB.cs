@@ -43,13 +43,15 @@ namespace Facebook.Unity
 		static Dictionary<string, string> user;
 		static readonly Queue<Action> answers = new Queue<Action> ();
 		static Postman postman;
+		static bool initialized;
 
-		public static bool IsInitialized { get; private set; }
-		public static bool IsLoggedIn { get { return user != null; } }
+		/// <summary>Both belong to the engine's start they began in: a new start (tests) finds the postman gone.</summary>
+		public static bool IsInitialized { get { return initialized && postman != null; } }
+		public static bool IsLoggedIn { get { return user != null && postman != null; } }
 
 		public static void Init (InitDelegate onInitComplete)
 		{
-			Later (() => { IsInitialized = true; onInitComplete (); });
+			Later (() => { initialized = true; onInitComplete (); });
 		}
 
 		public static void LogInWithReadPermissions (IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
@@ -141,7 +143,7 @@ namespace Facebook.Unity
 				// A new start of the engine (tests): the SDK starts anew too.
 				answers.Clear ();
 				user = null;
-				IsInitialized = false;
+				initialized = false;
 				GameObject go = new GameObject ("FacebookStandIn");
 				UnityEngine.Object.DontDestroyOnLoad (go);
 				postman = go.AddComponent<Postman> ();
