@@ -216,6 +216,7 @@ public class TableTests : GameTest
 		Assert.Contains ("nameText \"bob\"", Seat (0));
 		Assert.Contains ("nameText \"alice\"", Seat (1));
 		Run ("click b_lobby", "wait 3");
+		Assert.Equal (2, RoomData.instance.roomId); // the room's data outlives the table scene
 		Assert.Contains ("room_txt \"Alice\"", Screen);
 		Assert.Contains ("room_txt \"Bobs\"", Screen);
 		NoExceptions ();

@@ -11,7 +11,7 @@ public class RoomData : MonoBehaviour
 	get {
 	    if (_instance == null) {
 		_instance = new GameObject ("RoomData").AddComponent<RoomData> ();
-		DontDestroyOnLoad (GameManager.instance);
+		DontDestroyOnLoad (_instance);
 	    }
 	    return _instance;
 
