@@ -54,12 +54,14 @@ public sealed class Bob
 			Extension = new Sfs2X.Requests.RoomExtension ("__lib__", "brinenix.RoomExtension") }));
 	}
 
-	/// <summary>Joins the room and takes a seat: REQUEST_SEAT with a Seat, as GamePlayManager sends it.</summary>
-	public void Sit (int roomId)
+	/// <summary>Joins the room and takes a seat: REQUEST_SEAT with a Seat, as GamePlayManager sends it; an item in use is one it owns.</summary>
+	public void Sit (int roomId, int item = 0)
 	{
+		if (item > 0)
+			GameSetup.Data.Items.Add (new OwnedItem { UserId = acc.Id, ItemId = item, Url = "http://127.0.0.1:1/" + acc.DisplayName + ".png", Days = 7, Time = GameData.Now () });
 		Send (new JoinRoomRequest (roomId));
 		var o = new SFSObject ();
-		o.PutClass ("seat", new brinenix.Seat { display_name = acc.DisplayName, amount = acc.Chip, level = 1, user_id = acc.Id, avatar = "" });
+		o.PutClass ("seat", new brinenix.Seat { display_name = acc.DisplayName, amount = acc.Chip, level = 1, user_id = acc.Id, avatar = "", item_id = item });
 		Send (new ExtensionRequest ("REQUEST_SEAT", o, Room));
 	}
 
@@ -111,6 +113,12 @@ public class TableTests : GameTest
 		Run ("wait 0.5");
 		Assert.Contains ("nameText \"bob\"", Seat (1));
 		Assert.Contains ("currency_txt \"20K\"", Seat (1));
+		// Two players in items sit at once: each seat takes the item image that was asked for it.
+		new Bob ("carol").Sit (1, 2);
+		new Bob ("dan").Sit (1, 3);
+		Run ("wait 1");
+		Assert.Equal ("http://127.0.0.1:1/carol.png", UnityEngine.GameObject.Find ("seat2").GetComponent<SeatButton> ().itemURL);
+		Assert.Equal ("http://127.0.0.1:1/dan.png", UnityEngine.GameObject.Find ("seat3").GetComponent<SeatButton> ().itemURL);
 		NoExceptions ();
 	}
 

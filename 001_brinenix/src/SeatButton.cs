@@ -201,16 +201,17 @@ public class SeatButton : MonoBehaviour
 
 	private void OnGetImageItem(ISFSObject objIn)
 	{
+		int seatId = objIn.GetInt ("seat_id");
+
+		// The reply is broadcast to every seat that asked: only the seat whose id matches takes it.
+		if(seatId != id)
+			return;
+
 		// The listener removes itself, so each request triggers only one response.
 		Messenger.RemoveListener<ISFSObject>(UserEvents.REQUEST_IMAGE_ITEM, OnGetImageItem);
 
 		itemURL = objIn.GetUtfString("url");
-		int seatId = objIn.GetInt ("seat_id");
-
-		// The reply is broadcast to every seat, and only the seat whose id matches loads the item.
-		// The URL is still stored on all of them.
-		if(seatId == id)
-			StartCoroutine("LoadItem");
+		StartCoroutine("LoadItem");
 	}
 
 	IEnumerator LoadItem()
