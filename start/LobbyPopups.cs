@@ -109,6 +109,7 @@ public static class Popups
 		items.texts = new Text[4];
 		for (int i = 0; i < 4; i++) {
 			items.slot [i] = Kit.Obj ("slot" + i, items.transform);
+			items.slot [i].transform.localPosition = new Vector3 (120 * i - 180, 0, 0); // in a row
 			items.texts [i] = Kit.Txt ("date", items.slot [i].transform);
 		}
 		Kit.Fill (items);

@@ -218,6 +218,8 @@ public class PopupTests : GameTest
 		Paid ("gold_3k");
 		Run ("click b_access", "wait 1", "click 500 เหรียญ", "click b_ok", "wait 1", "click b_close", "click b_profile", "wait 1");
 		Assert.Equal (2, Count ("Item(Clone)"));
+		var slot = GameObject.Find ("slot0").transform; // an item stands on its slot
+		Assert.True (slot.position == slot.GetComponentInChildren<Item> ().transform.position);
 		Run ("click Item(Clone) 6 วัน"); // the first row's: the crown
 		Assert.Contains ("ต้องการใช้งานหรือไม่", Screen);
 		Run ("click b_ok", "wait 1");

@@ -122,7 +122,7 @@ public class ProfileItem : MonoBehaviour
             }
             var item = itemList[i + index];
             item.transform.parent = slot[i].transform;
-            item.transform.localPosition = slot[i].transform.position;
+            item.transform.position = slot[i].transform.position;
 
             texts[i].text = item.GetComponent<Item>().messageDate;
         }
