@@ -344,8 +344,9 @@ public class PopupTests : GameTest
 		Transfer ("1001", "49600");
 		Run ("click b_ok", "wait 1");
 		Assert.Contains ("ไม่สามารถโอนชิปที่มากกว่าจำนวนที่มีอยู่ได้", Screen);
-		Run ("click b_ok", "type input_search_id 1002", "type input_chip 100", "click b_tranfer_chip", "click b_ok", "wait 1");
-		Assert.Contains ("ไม่สามารถโอนให้ตัวเองได้", Screen);
+		// Another id typed after a search, here the own one, is not the one searched.
+		Run ("click b_ok", "type input_search_id 1002", "type input_chip 100", "click b_tranfer_chip");
+		Assert.Contains ("กรุณาค้นหาไอดีที่จะโอน", Screen);
 		Assert.Contains ("chip_txt \"50K\"", Screen);
 		Run ("click b_ok");
 		Transfer ("1001", "49500");

@@ -23,8 +23,8 @@ public class PopupTranfer : PopupAccept
     private int total;
     private bool isGold;
     /// <summary>
-    /// Set only after a successful ID search; transfers are refused until then. It is never reset
-    /// on close.
+    /// Set only after a successful ID search; transfers are refused until then. Any change of the
+    /// ID field (close clears it) resets it.
     /// </summary>
     private bool getPlayer = false;
 
@@ -48,6 +48,7 @@ public class PopupTranfer : PopupAccept
     void Start()
     {
         b_search_id.onClick.AddListener(OnSearchID);
+        input_search_id.onValueChanged.AddListener(id => getPlayer = false);
         b_tranfer_chip.onClick.AddListener(() =>
         {
             if (CheckAmountTranfer(input_chip.text))
