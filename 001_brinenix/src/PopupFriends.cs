@@ -40,7 +40,7 @@ public class PopupFriends : MonoBehaviour
 
     void OnEnable()
     {
-        // With no connection, sfs stays unset and the online list is not built.
+        // With no connection, sfs stays unset and the online list is not built, here or from its tab.
         if (SmartFoxConnection.Connection != null)
         {
             sfs = SmartFoxConnection.Connection;
@@ -78,6 +78,8 @@ public class PopupFriends : MonoBehaviour
     void CreateFriendList()
     {
         ClearList();
+        if (sfs == null)
+            return;
         GameObject go;
         foreach (Buddy b in sfs.BuddyManager.BuddyList)
         {
