@@ -64,14 +64,15 @@ public class PopupFriends : MonoBehaviour
         ClearList();
         b_friend_online.image.sprite = spriteActive[0];
         b_invite_list.image.sprite = spriteActive[1];
-        // The listener is added on every press of the invite tab; nothing here removes it on
-        // disable, only a later switch to the online tab does.
+        // Added once however often the tab is pressed; the online tab and disable remove it.
+        Messenger.RemoveListener<ISFSObject>("REQUEST_INVITE_FRIEND", OnInviteFriendRequest);
         Messenger.AddListener<ISFSObject>("REQUEST_INVITE_FRIEND", OnInviteFriendRequest);
         DBConnecter.instance.RequestInviteFriends();
     }
 
     void OnDisable()
     {
+        Messenger.RemoveListener<ISFSObject>("REQUEST_INVITE_FRIEND", OnInviteFriendRequest);
         ClearList();
     }
 
