@@ -52,7 +52,6 @@ public class SmartFoxConnection : MonoBehaviour
 
 	if (sfs != null) {
 	    if (!sfs.IsConnected) {
-		sfs.Disconnect ();
 		sfs.Connect ();
 	    }
 	    sfs.ProcessEvents ();
