@@ -9,12 +9,11 @@ public class TextSubmit : InputField, ISubmitHandler
 	}
 
 	/// <summary>
-	/// Sends the text from the input's text component, then notifies parents through
-	/// OnMessageSubmit.
+	/// Sends the entered text, then notifies parents through OnMessageSubmit.
 	/// </summary>
 	public void OnSubmit (BaseEventData e)
 	{
-		Messenger.Broadcast <string>("SEND_MESSAGE",textComponent.text);
+		Messenger.Broadcast <string>("SEND_MESSAGE",text);
 		
 		SendMessageUpwards("OnMessageSubmit");
 	}
