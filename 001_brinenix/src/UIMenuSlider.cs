@@ -230,7 +230,7 @@ public class UIMenuSlider : MonoBehaviour
 	/// <summary>
 	/// Escape toggles the menu, which acts as the Android back key.
 	/// </summary>
-	void FixedUpdate()
+	void Update()
 	{
 		if(Input.GetKeyUp(KeyCode.Escape))
 		{
