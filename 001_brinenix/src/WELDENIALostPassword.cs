@@ -40,7 +40,8 @@ public class WELDENIALostPassword : MonoBehaviour
 	}
 
 	void OnDisable(){
-		sfs.RemoveEventListener(SFSEvent.EXTENSION_RESPONSE, OnSignupExtensionResponse);
+		if (sfs != null)
+			sfs.RemoveEventListener(SFSEvent.EXTENSION_RESPONSE, OnSignupExtensionResponse);
 		sfs = null;
 		Debug.Log ("SFS "+sfs);
 	}
