@@ -413,10 +413,6 @@ public class Connecter : MonoBehaviour
 		sfs.AddEventListener(SFSEvent.ADMIN_MESSAGE, OnAdminMessage);
 		sfs.AddEventListener(SFSEvent.MODERATOR_MESSAGE, OnModeratorMessage);
 
-        sfs.AddEventListener(SFSEvent.OBJECT_MESSAGE, OnModeratorMessage);
-        sfs.AddEventListener(SFSEvent.PUBLIC_MESSAGE, OnModeratorMessage);
-        sfs.AddEventListener(SFSEvent.PRIVATE_MESSAGE, OnModeratorMessage);
-
 		//Buddy List
 		sfs.AddEventListener(SFSBuddyEvent.BUDDY_LIST_INIT, OnBuddyInit);
 		sfs.AddEventListener(SFSBuddyEvent.BUDDY_REMOVE, OnBuddyRemove);
@@ -439,10 +435,6 @@ public class Connecter : MonoBehaviour
 
 		sfs.RemoveEventListener(SFSEvent.ADMIN_MESSAGE, OnAdminMessage);
 		sfs.RemoveEventListener(SFSEvent.MODERATOR_MESSAGE, OnModeratorMessage);
-
-        sfs.RemoveEventListener(SFSEvent.OBJECT_MESSAGE, OnModeratorMessage);
-        sfs.RemoveEventListener(SFSEvent.PUBLIC_MESSAGE, OnModeratorMessage);
-        sfs.RemoveEventListener(SFSEvent.PRIVATE_MESSAGE, OnModeratorMessage);
         //Buddy List
         sfs.RemoveEventListener(SFSBuddyEvent.BUDDY_LIST_INIT, OnBuddyInit);
         sfs.RemoveEventListener(SFSBuddyEvent.BUDDY_REMOVE, OnBuddyRemove);
