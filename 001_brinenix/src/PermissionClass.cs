@@ -5,6 +5,6 @@ using UnityEngine;
 /// </summary>
 [System.Serializable]
 public class PermissionClass {
-    string permission;
-    string status;
+    public string permission;
+    public string status;
 }

@@ -5,5 +5,5 @@ using UnityEngine;
 /// </summary>
 [System.Serializable]
 public class RawResult {
-    PermissionClass[] data;
+    public PermissionClass[] data;
 }
