@@ -72,9 +72,9 @@ public class PopupTranfer : PopupAccept
     }
     private void OnSearchID()
     {
-        // int.Parse throws on empty or non-numeric text, so a blank search field raises an
-        // exception here.
-        if (int.Parse(input_search_id.text) == Player.Instance.user_id)
+        // A blank or non-numeric ID, like the player's own, sends no search.
+        int id;
+        if (!int.TryParse(input_search_id.text, out id) || id == Player.Instance.user_id)
             return;
 
         DBConnecter.instance.Request_Search_Id(input_search_id.text);
@@ -189,8 +189,8 @@ public class PopupTranfer : PopupAccept
 
     private bool CheckAmountTranfer(string money)
     {
-        // int.Parse throws on non-numeric or overflowing text instead of returning false.
-        if (string.IsNullOrEmpty(money) || int.Parse(money) <= 0)
+        int value;
+        if (!int.TryParse(money, out value) || value <= 0)
         {
             Messenger.Broadcast<string>("OPEN_SPOPUP_OK", "กรุณาใส่จำนวนเงินที่จะโอน");
             return false;
