@@ -129,10 +129,15 @@ public class PopupTranfer : PopupAccept
     private void OnFindPlayerID(ISFSObject objIn)
     {
         ISFSArray data = objIn.GetSFSArray("data");
-        // Uses the first match only; an empty result array fails here before getPlayer is set.
+        // Uses the first match only; an empty result finds nobody.
+        getPlayer = data.Size() > 0;
+        if (!getPlayer)
+        {
+            Messenger.Broadcast<string>("OPEN_SPOPUP_OK", "ไม่พบผู้เล่น");
+            return;
+        }
         ISFSObject getdata = data.GetSFSObject(0);
         name_txt.text = getdata.GetUtfString("display_name");
-        getPlayer = true;
         StartCoroutine(LoadImage(getdata.GetUtfString("avatar")));
     }
 

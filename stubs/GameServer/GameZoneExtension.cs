@@ -202,7 +202,7 @@ namespace GameServer
 			case "REQUEST_FIND_PLAYERID":
 				int.TryParse (d.GetUtfString ("user_id"), out id);
 				var found = db.Find (id);
-				if (found == null) // PopupTranfer reads data[0]: an unknown id is an error reply
+				if (found == null) // an unknown id is an error reply
 					Send ("QUERY_FAILED", Sfs.Obj ("message", "ไม่พบผู้เล่น"), u);
 				else
 					Send (cmd, Sfs.Obj ("data", Sfs.Arr (new[] { Sfs.Obj ("display_name", found.DisplayName, "avatar", found.Avatar) })), u);
