@@ -148,7 +148,8 @@ public class PopupTranfer : PopupAccept
         int receiver_id = objIn.GetInt("receiver_id");
 
         var coinTypes = _isGold ? "GOLD" : "CHIP";
-        // Deducts the total stored when the transfer was confirmed, not the amount from the reply.
+        // Deducts the reply's amount with its fee, whatever a later attempt has put in the fields.
+        int total = amount + Mathf.CeilToInt(amount * 0.01f);
         Player.Instance.AddCurrenyFormBuyChip(coinTypes, -total);
 
         // Notification type: 0 means gold, 1 means chips.
