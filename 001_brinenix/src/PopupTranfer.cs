@@ -165,11 +165,12 @@ public class PopupTranfer : PopupAccept
         WWW www = new WWW(url);
         yield return www;
 
-        if (www.isDone)
+        if (www.error == null)
         {
             rawImage.gameObject.SetActive(true);
             rawImage.texture = www.texture;
         }
+        www.Dispose();
     }
 
     private bool CheckCurrenyAmount(int total)
