@@ -36,5 +36,6 @@ public class WebService : MonoBehaviour
         WWW www = new WWW(url, form);
 
         yield return www;
+        www.Dispose();
     }
 }
