@@ -113,12 +113,11 @@ public class ProfileItem : MonoBehaviour
     {
         for (int i = 0; i < slot.Length; i++)
         {
-            // After the last item, only this slot's text is cleared before the loop stops; later
-            // slot texts keep their old values.
+            // Each slot after the last item has its text cleared.
             if ((i + index) > (itemList.Count - 1))
             {
                 texts[i].text = string.Empty;
-                break;
+                continue;
             }
             var item = itemList[i + index];
             item.transform.parent = slot[i].transform;
