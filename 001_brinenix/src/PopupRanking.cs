@@ -105,7 +105,6 @@ public class PopupRanking : MonoBehaviour
         // order. OrderBy is stable, so equal levels keep server order.
         if (type == "asc")
         {
-            friends.Sort((x, y) => x.level.CompareTo(y.level));
             newList = friends.OrderBy(o => o.level).ToList();
         }
 
