@@ -47,7 +47,7 @@ public class ButtonRoom : MonoBehaviour
 
 			// Marks the first "players" seats as online. The count must not exceed
 			// peopleOnline.Length or indexing throws.
-			int playerCount = room.GetVariable ("players").GetIntValue ();
+			int playerCount = room.GetVariable ("players") == null ? 0 : room.GetVariable ("players").GetIntValue ();
 
 			for (int i = 0; i < playerCount; i++)
 			{
