@@ -28,6 +28,8 @@ public class WELDENIARegister : MonoBehaviour
 
 	void OnDestroy(){
 		Messenger.Cleanup ();
+		if (sfs != null)
+			sfs.RemoveEventListener(SFSEvent.EXTENSION_RESPONSE, OnSignupExtensionResponse);
 	}
 
 	void Start() 
@@ -44,6 +46,7 @@ public class WELDENIARegister : MonoBehaviour
 		sfs = SmartFoxConnection.Connection;
 
 		sfs.Send(new LoginRequest(string.Empty, string.Empty, "Signup"));
+		sfs.RemoveEventListener(SFSEvent.EXTENSION_RESPONSE, OnSignupExtensionResponse);
 		sfs.AddEventListener(SFSEvent.EXTENSION_RESPONSE, OnSignupExtensionResponse);
 	}
 
