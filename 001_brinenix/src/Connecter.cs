@@ -237,6 +237,7 @@ public class Connecter : MonoBehaviour
         }
         if (sfs.IsConnected)
         {
+            sfs.RemoveEventListener(SFSEvent.LOGIN, OnLogin);
             sfs.AddEventListener(SFSEvent.LOGIN, OnLogin);
             sfs.Send(new LoginRequest(username, password, loginZone));
         }
