@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using brinenix;
-using DC.InSFS;
-using DC.FennoMex;
 
 /// <summary>
 /// Serialized settings only; limit defaults to 5 and index to 0.

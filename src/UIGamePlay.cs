@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using brinenix;
 using System.Collections.Generic;
-using DC.InSFS;
-using DC.FennoMex;
 
 /// <summary>
 /// Owns the seat buttons, the bet and jackpot totals and the chip objects moving between seats and

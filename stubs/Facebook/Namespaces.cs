@@ -1,5 +1,3 @@
-// Stand-in for namespaces that the game's scripts import and take nothing from (Facebook SDK's
-// MiniJSON, the DC plugins): declared empty.
+// Stand-in for a namespace that the game's scripts import and take nothing from (Facebook SDK's
+// MiniJSON): declared empty.
 namespace Facebook.MiniJSON { class Unused { } }
-namespace DC.InSFS { class Unused { } }
-namespace DC.FennoMex { class Unused { } }
