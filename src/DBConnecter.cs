@@ -195,12 +195,12 @@ public class DBConnecter : MonoBehaviour
 	}
     }
 
-    public void RemoveMailSendTranfer (int userId, int play_id)
+    public void RemoveMailSendTranfer (int userId, int tranfer_id)
     {
 	if (SFSConnection ()) {
 	    ISFSObject requestObject = new SFSObject ();
 	    requestObject.PutInt ("user_id", userId);
-	    requestObject.PutInt ("tranfer_id", play_id);    
+	    requestObject.PutInt ("tranfer_id", tranfer_id);    
 	    sfs.Send (new ExtensionRequest ("REMOVE_MAIL_SEND_TRANFER", requestObject));
 	}
     }

@@ -61,7 +61,7 @@ public class GamePlayManager : MonoBehaviour
         Messenger.AddListener("LEAVE_ROOM", OnLeaveRoom);
         Messenger.AddListener("REQUEST_CHANGE_ROOM", OnChangeRoom);
         Messenger.AddListener("REQUEST_SITTING_OUT", OnSittingOut);
-        Messenger.AddListener<int>("REQUEST_SITTING_IN", RequestSettingIn);
+        Messenger.AddListener<int>("REQUEST_SITTING_IN", RequestSittingIn);
         Messenger.AddListener<Seat>("SEAT_BET", OnSeatBet);
         Messenger.AddListener<int, int>("SEND_EMOTION", OnSendEmoticon);
         Messenger.AddListener<int, int>("SEND_CHIP_TO_PLAYER", OnSendChipToPlayer);
@@ -593,7 +593,7 @@ public class GamePlayManager : MonoBehaviour
         gameRoom.Properties.Add(seat, user);
     }
 
-    void RequestSettingIn(int id)
+    void RequestSittingIn(int id)
     {
         Seat seat = CreateRequestSeat(Player.Instance);
         PrepareUserVariables();
@@ -779,7 +779,7 @@ public class GamePlayManager : MonoBehaviour
         }
     }
 
-    void OnSendChipToPlayer(int emoId, int seatId)
+    void OnSendChipToPlayer(int amount, int seatId)
     {
         Seat seat = SeatRemote(sfs.MySelf);
         if (seat != null)
@@ -787,7 +787,7 @@ public class GamePlayManager : MonoBehaviour
             var objOut = new SFSObject();
             objOut.PutInt("sender", seat.seatId);
             objOut.PutInt("recieve", seatId);
-            objOut.PutInt("chipAmount", emoId);
+            objOut.PutInt("chipAmount", amount);
             sfs.Send(new ExtensionRequest("SEND_CHIP_TO_PLAYER", objOut, this.gameRoom));
         }
     }

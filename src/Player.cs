@@ -194,9 +194,9 @@ public class Player : MonoBehaviour
     }
 
     /*Update current currency*/
-	public void UpdateCurrencyAmount(int decrease)
+	public void UpdateCurrencyAmount(int amount)
 	{
-		currencyAmount += decrease;
+		currencyAmount += amount;
 		if (GameManager.instance.currency == "CHIP")
 		{
 			chip = currencyAmount;

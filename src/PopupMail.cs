@@ -14,8 +14,8 @@ public class PopupMail : MonoBehaviour
     /// Each constant is passed as a mail table name; the "game_play" value is also the table
     /// checked in OnReceiveDataMail.
     /// </summary>
-    public static string MAIL_FRIEND = "game_play";
-    public static string MAIL_SYSTEM = "game_friend";
+    public static string MAIL_SYSTEM = "game_play";
+    public static string MAIL_FRIEND = "game_friend";
 
     public Button b_close;
     public Button b_server;
@@ -55,14 +55,14 @@ public class PopupMail : MonoBehaviour
     {
         b_server.image.sprite = spriteActive[0];
         b_friend.image.sprite = spriteActive[1];
-        DBConnecter.instance.RequestMail(Player.Instance.user_id, MAIL_FRIEND, 0);
+        DBConnecter.instance.RequestMail(Player.Instance.user_id, MAIL_SYSTEM, 0);
     }
 
     void OpenFriend()
     {
         b_server.image.sprite = spriteActive[1];
         b_friend.image.sprite = spriteActive[0];
-        DBConnecter.instance.RequestMail(Player.Instance.user_id, MAIL_SYSTEM, 1);
+        DBConnecter.instance.RequestMail(Player.Instance.user_id, MAIL_FRIEND, 1);
         // Opening the friend tab fires three requests; all replies add rows to the same list.
         OpenMailTranferReceiver();
         OpenMailTranferSender();

@@ -95,18 +95,18 @@ public class SPopupManager : MonoBehaviour
 		int chip_type = objIn.GetInt("isGold");
 		int chipNum = objIn.GetInt("num");
 		
-		string gold = chip_type == 0 ? "ชิป" : "เหรียญ";
-		message = "คุณได้ซื้อ" + gold + "จำนวน "+ UIHelper.SetCurrencyWithoutK (chipNum) + " " + gold;
+		string currency = chip_type == 0 ? "ชิป" : "เหรียญ";
+		message = "คุณได้ซื้อ" + currency + "จำนวน "+ UIHelper.SetCurrencyWithoutK (chipNum) + " " + currency;
 		
 		okPopup.SetActive(true);
 		okPopup.GetComponent<OkPopup>().detail_txt.text = message;
 		
 		// The same variable now holds the currency key ("CHIP" or "GOLD") for Player, because the
 		// display text is already built.
-		gold = chip_type == 0 ? "CHIP" : "GOLD";
+		currency = chip_type == 0 ? "CHIP" : "GOLD";
 		
 		//increase chip
-		Player.Instance.AddCurrenyFormBuyChip (gold, chipNum);
+		Player.Instance.AddCurrenyFormBuyChip (currency, chipNum);
 	}
 	
 

@@ -19,18 +19,18 @@ public class WebService : MonoBehaviour
 
     public string notificationUrl = "http://127.0.0.1:8080/backend/index.php/notify/createnotification_android";
 
-    public void Request_NotificationTranfer(int user_id, int isGold, int amount)
+    public void Request_NotificationTranfer(int user_id, int type, int amount)
     {
         string url = notificationUrl;
-        StartCoroutine(WebRequest_NotificationTranfer(user_id, isGold, amount, url));
+        StartCoroutine(WebRequest_NotificationTranfer(user_id, type, amount, url));
     }
 
-    IEnumerator WebRequest_NotificationTranfer(int user_id, int isGold, int amount, string url)
+    IEnumerator WebRequest_NotificationTranfer(int user_id, int type, int amount, string url)
     {
         WWWForm form = new WWWForm();
 
         form.AddField("user_id", user_id);
-        form.AddField("type", isGold);
+        form.AddField("type", type);
         form.AddField("amount", amount);
 
         WWW www = new WWW(url, form);
