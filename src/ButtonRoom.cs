@@ -68,8 +68,8 @@ public class ButtonRoom : MonoBehaviour
 		} else {
 
 			// The message names the currency: chips for "CHIP", coins otherwise.
-			string tempStr= (GameManager.instance.currency == "CHIP")? "ชิป":"เหรียญ";
-			Messenger.Broadcast<string> (SingletonPopupEvent.OPEN_SPOPUP_OK, "คุณมี"+tempStr+"ไม่พอ");
+			string currency= (GameManager.instance.currency == "CHIP")? "ชิป":"เหรียญ";
+			Messenger.Broadcast<string> (SingletonPopupEvent.OPEN_SPOPUP_OK, "คุณมี"+currency+"ไม่พอ");
 		}
 	}
 

@@ -159,11 +159,11 @@ public class MenuAnimationController : MonoBehaviour
             if (images.Count > 0)
             {
                 rectTrans.anchoredPosition = Vector2.zero;
-                Sequence loginSequence2 = DOTween.Sequence();
-                loginSequence2.Append(rectTrans.DOAnchorPos(tempPos, 0f, true));
+                Sequence resetSequence = DOTween.Sequence();
+                resetSequence.Append(rectTrans.DOAnchorPos(tempPos, 0f, true));
                 foreach (MaskableGraphic image in images)
                 {
-                    loginSequence2.Join(image.DOFade(1f, 0f));
+                    resetSequence.Join(image.DOFade(1f, 0f));
                 }
                 images.Clear();
             }

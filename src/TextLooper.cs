@@ -10,7 +10,7 @@ using CurrencyData;
 /// </summary>
 public class TextLooper : MonoBehaviour {
 
-	Text smple;
+	Text counterText;
 
 	public float start;
 	public float end;
@@ -22,7 +22,7 @@ public class TextLooper : MonoBehaviour {
 
 	public void Add(Text _text,int _start,int _end,float _time=1000000,string _messageBroadcast=null)
 	{
-		smple = _text;
+		counterText = _text;
 		start = _start;
 		end = _end;
 		time = _time;
@@ -41,13 +41,13 @@ public class TextLooper : MonoBehaviour {
 	/// </summary>
 	void Update()
 	{
-		smple.text = UIHelper.SetCurrencyToK ( customRange.min );
+		counterText.text = UIHelper.SetCurrencyToK ( customRange.min );
 	}
 
 	void OnKillObj()
 	{
 		// Writes the exact end amount, since the last frame showed the tween's last sampled value.
-		smple.text = UIHelper.SetCurrencyToK (end);
+		counterText.text = UIHelper.SetCurrencyToK (end);
 		StartCoroutine ("PunchText");
 	}
 
@@ -59,7 +59,7 @@ public class TextLooper : MonoBehaviour {
 			Messenger.Broadcast (messageBroadcast);
 		}
 		
-		smple.gameObject.transform.DOPunchScale (new Vector3 (0.2f, 0.2f, 0.2f), 1.0f, 0, 1).SetAutoKill (true);
+		counterText.gameObject.transform.DOPunchScale (new Vector3 (0.2f, 0.2f, 0.2f), 1.0f, 0, 1).SetAutoKill (true);
 		// The 1 s wait matches the punch length, so the object lives until the punch ends.
 		yield return new WaitForSeconds (1);
 		Destroy (this.gameObject);
@@ -78,14 +78,14 @@ public class TextLooper : MonoBehaviour {
 			// Lerps from the current start with a growing t, so each step covers a larger share of
 			// what is left.
 			start = Mathf.Lerp (start,end,t);
-			smple.text =UIHelper.SetCurrencyToK( start+intIncrease );
+			counterText.text =UIHelper.SetCurrencyToK( start+intIncrease );
 			if ((int)start == (int)(end-intIncrease)) {
-				smple.text =UIHelper.SetCurrencyToK( end );
+				counterText.text =UIHelper.SetCurrencyToK( end );
 				if (messageBroadcast != null) {
 					yield return new WaitForSeconds(0.5f);
 					Messenger.Broadcast (messageBroadcast);
 				}
-				smple.gameObject.transform.DOPunchScale (new Vector3 (0.2f, 0.2f, 0.2f), 1.0f, 0, 1).SetAutoKill (true);
+				counterText.gameObject.transform.DOPunchScale (new Vector3 (0.2f, 0.2f, 0.2f), 1.0f, 0, 1).SetAutoKill (true);
 				yield return new WaitForSeconds ( 1 );
 				Destroy(this.gameObject);
 				yield return null;

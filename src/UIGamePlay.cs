@@ -95,9 +95,9 @@ public class UIGamePlay : MonoBehaviour {
 	}
 	public void SetAmountInSeat(int amount, Seat s, int currentAmount) {
 		SeatButton seatButton = b_seat [s.seatId].GetComponent<SeatButton> ();
-		var object1 = new GameObject ("TextLooper").AddComponent<TextLooper> ();
+		var looper = new GameObject ("TextLooper").AddComponent<TextLooper> ();
 		// Counts the seat text from currentAmount up to amount over timeAnimate seconds.
-		object1.Add (seatButton.currency_txt,currentAmount, amount, timeAnimate, null);
+		looper.Add (seatButton.currency_txt,currentAmount, amount, timeAnimate, null);
 	}
 	public void SetSeat(Seat seat) {
 		SeatButton seatButton = b_seat [seat.seatId].GetComponent<SeatButton> ();
@@ -374,8 +374,8 @@ public class UIGamePlay : MonoBehaviour {
 	}
 
 	void ReceiveChipAmount() {
-		var object1 = new GameObject ("TextLooper").AddComponent<TextLooper> ();
-		object1.Add (bet_txt,currentBet, chipReceive, timeAnimate, null);
+		var looper = new GameObject ("TextLooper").AddComponent<TextLooper> ();
+		looper.Add (bet_txt,currentBet, chipReceive, timeAnimate, null);
 		// currentBet matches the value just animated, so the next count starts from it.
 		currentBet = chipReceive;
 		ArrangeChip ();
@@ -385,12 +385,12 @@ public class UIGamePlay : MonoBehaviour {
 		chipReceive = amount;
 	}
 	void OnBetReceiveComplete() {
-		var object1 = new GameObject ("TextLooper").AddComponent<TextLooper> ();
+		var jackpotLooper = new GameObject ("TextLooper").AddComponent<TextLooper> ();
 		// The jackpot counts up by chipReceive while the bet counts down to 0.
-		object1.Add (jackpot_txt,currentJackpot, currentJackpot + chipReceive, timeAnimate, null);
+		jackpotLooper.Add (jackpot_txt,currentJackpot, currentJackpot + chipReceive, timeAnimate, null);
 
-		var object2 = new GameObject ("TextLooper").AddComponent<TextLooper> ();
-		object2.Add (bet_txt,currentBet, 0, timeAnimate, null);
+		var betLooper = new GameObject ("TextLooper").AddComponent<TextLooper> ();
+		betLooper.Add (bet_txt,currentBet, 0, timeAnimate, null);
 
 		// jackpotUpdate is the sum of the jackpot and bet set in SetDataJackpot.
 		currentJackpot = jackpotUpdate;
@@ -521,8 +521,8 @@ public class UIGamePlay : MonoBehaviour {
 	void OnGetChipJackpot()
 	{
 		GameObject chip;
-		var object1 = new GameObject ("TextLooper").AddComponent<TextLooper> ();
-		object1.Add (jackpot_txt, currentJackpot, jackpotUpdate, timeAnimate, null);
+		var looper = new GameObject ("TextLooper").AddComponent<TextLooper> ();
+		looper.Add (jackpot_txt, currentJackpot, jackpotUpdate, timeAnimate, null);
 		ParticleJackpot.GetComponent<ParticleSystem> ().Play ();
 		currentJackpot = jackpotUpdate;
 

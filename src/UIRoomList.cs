@@ -25,11 +25,11 @@ public class UIRoomList : MonoBehaviour
 	void CreateRoom()
 	{
 
-		var tempStr= (GameManager.instance.currency == "CHIP")? "ชิป":"เหรียญ";
+		var currency= (GameManager.instance.currency == "CHIP")? "ชิป":"เหรียญ";
 		// Both actions need at least one bet's worth of currency. Otherwise a popup names chips or
 		// coins.
 		if (Player.Instance.currencyAmount < GameManager.instance.betCount) {
-			Messenger.Broadcast<string> (SingletonPopupEvent.OPEN_SPOPUP_OK, "คุณมี"+tempStr+"ไม่พอ");
+			Messenger.Broadcast<string> (SingletonPopupEvent.OPEN_SPOPUP_OK, "คุณมี"+currency+"ไม่พอ");
 		} 
 		else 
 		{
@@ -41,9 +41,9 @@ public class UIRoomList : MonoBehaviour
 	void QuickMatch()
 	{
 		
-		var tempStr= (GameManager.instance.currency == "CHIP")? "ชิป":"เหรียญ";
+		var currency= (GameManager.instance.currency == "CHIP")? "ชิป":"เหรียญ";
 		if (Player.Instance.currencyAmount < GameManager.instance.betCount) {
-			Messenger.Broadcast<string> (SingletonPopupEvent.OPEN_SPOPUP_OK, "คุณมี"+tempStr+"ไม่พอ");
+			Messenger.Broadcast<string> (SingletonPopupEvent.OPEN_SPOPUP_OK, "คุณมี"+currency+"ไม่พอ");
 		} 
 		else 
 		{
