@@ -42,7 +42,7 @@ public class ButtonHistory : MonoBehaviour
         var timeNow = DateTime.Now;
         // buy_date is milliseconds since the Unix epoch in UTC, converted to the device's local
         // time, e.g. 86400000 is 2 January 1970 UTC.
-        double timestamp = Convert.ToDouble(buy_date);
+        double timestamp = buy_date;
         DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
         DateTime passDate = dt.AddMilliseconds(timestamp).ToLocalTime();
         Debug.Log(passDate);

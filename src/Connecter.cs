@@ -114,7 +114,7 @@ public class Connecter : MonoBehaviour
 			ConfigData configData = new ConfigData();
 
 			configData.Host = ServerIp;
-			configData.Port = System.Convert.ToInt32 (ServerPort);
+			configData.Port = ServerPort;
 			configData.Zone = loginZone;
 			configData.Debug = true;
 			sfs.Connect(configData);

@@ -74,10 +74,9 @@ public class GameManager : MonoBehaviour {
 
 	public void loadServerSetting(ISFSObject objIn)
 	{
-		// Reads only the first entry of the "data" array. The casts require the concrete SFSArray
-		// and SFSObject types.
-		SFSArray data = (SFSArray)objIn.GetSFSArray ("data");
-		SFSObject d = (SFSObject)data.GetSFSObject (0);
+		// Reads only the first entry of the "data" array.
+		ISFSArray data = objIn.GetSFSArray ("data");
+		ISFSObject d = data.GetSFSObject (0);
 		newMember_reward = d.GetInt ("new_member_reward");
 		service_charge = d.GetInt ("service_charge");
 		share_reward = d.GetInt ("share_reward");

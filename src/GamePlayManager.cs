@@ -161,7 +161,7 @@ public class GamePlayManager : MonoBehaviour
                 OwnerStartGame();
                 break;
             case "TIME_CHOOSE_CARD":
-                int time = Convert.ToInt32(objIn.GetByte("t"));
+                int time = objIn.GetByte("t");
                 if (time == 10)
                 {
                     SoundManager.Instance.Play(SoundManager.FX_BELL);

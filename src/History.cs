@@ -29,7 +29,7 @@ public class History : MonoBehaviour {
         ISFSArray data = objIn.GetSFSArray("data");
         for (int i = 0; i < data.Size(); i++)
         {
-            var obj = (SFSObject)data.GetSFSObject(i);
+            var obj = data.GetSFSObject(i);
             int purchaseid = obj.GetInt("purchase_id");
             int isgold = obj.GetInt("isGold");
             int num = obj.GetInt("num");

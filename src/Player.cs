@@ -93,7 +93,7 @@ public class Player : MonoBehaviour
     /*Update user data*/
     public void SetPlayer(ISFSObject sfsObject)
 	{
-        SFSObject userDataObj = (SFSObject)sfsObject.GetSFSArray("userData").GetSFSObject(0);
+        ISFSObject userDataObj = sfsObject.GetSFSArray("userData").GetSFSObject(0);
         if (loginMode == FACEBOOK)
         {
             fbuid = FacebookEx.Instance.fbProfile.fbuid;
@@ -159,12 +159,12 @@ public class Player : MonoBehaviour
 
     void OnUpdateRewardChip(ISFSObject objIn)
     {
-        SFSArray list = (SFSArray)objIn.GetSFSArray("data");
-        SFSObject data;
+        ISFSArray list = objIn.GetSFSArray("data");
+        ISFSObject data;
         int isGold, points;
         for (int i = 0; i < list.Size(); i++)
         {
-            data = (SFSObject)list.GetSFSObject(i);
+            data = list.GetSFSObject(i);
             isGold = data.GetInt("isGold");
             points = data.GetInt("bet");
             if (isGold == 0)

@@ -42,12 +42,12 @@ public class PopupActivity : MonoBehaviour {
 
 	void OnReceiveDataActivity(ISFSObject objIn){
 		ClearList ();
-		SFSArray arrObj = (SFSArray)objIn.GetSFSArray ("data");
+		ISFSArray arrObj = objIn.GetSFSArray ("data");
 
 		for (int i = 0; i < arrObj.Size (); i++) {
-			SFSObject data = (SFSObject)arrObj.GetSFSObject(i);
+			ISFSObject data = arrObj.GetSFSObject(i);
 			
-			GameObject genObj = Instantiate (acitvityObj) as GameObject;
+			GameObject genObj = Instantiate (acitvityObj);
 			genObj.transform.SetParent (content.transform);
 			genObj.transform.localScale = Vector3.one;
 

@@ -79,7 +79,7 @@ public class PopupBetMode : MonoBehaviour
         GameObject go;
         for (int i = 0; i < arr.Length; i++)
         {
-            go = Instantiate(buttonRate) as GameObject;
+            go = Instantiate(buttonRate);
             go.GetComponent<ButtonBet>().rateBet = arr[i];
             go.transform.SetParent(content.transform);
             go.transform.localPosition = Vector3.zero;

@@ -84,7 +84,7 @@ public class PopupFriends : MonoBehaviour
         GameObject go;
         foreach (Buddy b in sfs.BuddyManager.BuddyList)
         {
-            go = Instantiate(b_friend) as GameObject;
+            go = Instantiate(b_friend);
             go.GetComponent<ButtonFriend>().SetaFriendData(b);
             go.transform.SetParent(content.transform);
             go.transform.localScale = Vector3.one;
@@ -98,18 +98,18 @@ public class PopupFriends : MonoBehaviour
     void OnInviteFriendRequest(ISFSObject objIn)
     {
         ClearList();
-        SFSArray res = (SFSArray)objIn.GetSFSArray("data");
+        ISFSArray res = objIn.GetSFSArray("data");
         GameObject go;
-        SFSObject inObj;
+        ISFSObject inObj;
         int gold;
         string name, img;
         for (int i = 0; i < res.Size(); i++)
         {
-            inObj = (SFSObject)res.GetSFSObject(i);
+            inObj = res.GetSFSObject(i);
             img = inObj.GetUtfString("avatar");
             name = inObj.GetUtfString("display_name");
             gold = inObj.GetInt("receive_gold");
-            go = Instantiate(b_inviteFriend) as GameObject;
+            go = Instantiate(b_inviteFriend);
             go.transform.SetParent(content.transform);
             go.transform.localScale = Vector3.one;
             go.GetComponent<ButtonInviteFriend>().SetData(name, UIHelper.SetCurrencyToK(gold), img);

@@ -32,9 +32,9 @@ public class PopupInfo : MonoBehaviour
 
     void OnRequestInfo(ISFSObject objIn)
     {
-        var result = (SFSArray)objIn.GetSFSArray("data");
+        var result = objIn.GetSFSArray("data");
 
-        var res = (SFSObject)result.GetSFSObject(0);
+        var res = result.GetSFSObject(0);
         info_game.text = res.GetUtfString("about_game");
         info_dev.text = res.GetUtfString("about_dev");
 

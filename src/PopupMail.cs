@@ -93,9 +93,9 @@ public class PopupMail : MonoBehaviour
         // Only this handler clears; the transfer handlers append to whatever rows are already
         // present.
         ClearList();
-        SFSArray res = (SFSArray)objIn.GetSFSArray("data");
+        ISFSArray res = objIn.GetSFSArray("data");
         GameObject go;
-        SFSObject inObj;
+        ISFSObject inObj;
         string table, name;
         int gold, bet, id, playId, reward_mode;
         long time;
@@ -103,7 +103,7 @@ public class PopupMail : MonoBehaviour
         for (int i = 0; i < res.Size(); i++)
         {
             jackpotCheck = false;
-            inObj = (SFSObject)res.GetSFSObject(i);
+            inObj = res.GetSFSObject(i);
             // The table name comes from the outer reply, not from each entry, so it is the same
             // for every row.
             table = objIn.GetUtfString("table");
@@ -120,7 +120,7 @@ public class PopupMail : MonoBehaviour
 
             if (jackpotCheck == false)
             {
-                go = Instantiate(b_mail) as GameObject;
+                go = Instantiate(b_mail);
                 mailList.Add(go);
                 if (table == "game_play")
                 {
@@ -151,17 +151,17 @@ public class PopupMail : MonoBehaviour
     /// </summary>
     void OnReceiveDataTranfer(ISFSObject objIn)
     {
-        SFSArray res = (SFSArray)objIn.GetSFSArray("data");
+        ISFSArray res = objIn.GetSFSArray("data");
         GameObject go;
-        SFSObject inObj;
+        ISFSObject inObj;
         string table, name;
         int gold, bet, id, playId, amount, tranferId, senderId, receiverId, isGold;
         long time;
         for (int i = 0; i < res.Size(); i++)
         {
-            inObj = (SFSObject)res.GetSFSObject(i);
+            inObj = res.GetSFSObject(i);
             table = objIn.GetUtfString("table");
-            go = Instantiate(b_mail) as GameObject;
+            go = Instantiate(b_mail);
             tranferId = inObj.GetInt("tranfer_id");
             isGold = inObj.GetInt("isGold");
             amount = inObj.GetInt("amount");
@@ -184,17 +184,17 @@ public class PopupMail : MonoBehaviour
 
     void OnSendDataTranfer(ISFSObject objIn)
     {
-        SFSArray res = (SFSArray)objIn.GetSFSArray("data");
+        ISFSArray res = objIn.GetSFSArray("data");
         GameObject go;
-        SFSObject inObj;
+        ISFSObject inObj;
         string table, name;
         int gold, bet, id, playId, amount, tranferId, senderId, receiverId, isGold;
         long time;
         for (int i = 0; i < res.Size(); i++)
         {
-            inObj = (SFSObject)res.GetSFSObject(i);
+            inObj = res.GetSFSObject(i);
             table = objIn.GetUtfString("table");
-            go = Instantiate(b_mail) as GameObject;
+            go = Instantiate(b_mail);
             tranferId = inObj.GetInt("tranfer_id");
             isGold = inObj.GetInt("isGold");
             amount = inObj.GetInt("amount");

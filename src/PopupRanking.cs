@@ -85,7 +85,7 @@ public class PopupRanking : MonoBehaviour
         List<Friend> friends = new List<Friend>();
         for (int i = 0; i < data.Size(); i++)
         {
-            var obj = (SFSObject)data.GetSFSObject(i);
+            var obj = data.GetSFSObject(i);
             Friend req = new Friend();
             int level = obj.GetInt("level");
             string pic = obj.GetUtfString("avatar");

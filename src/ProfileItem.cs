@@ -68,7 +68,7 @@ public class ProfileItem : MonoBehaviour
 
         for (int i = 0; i < responseData.Size(); i++)
         {
-            ISFSObject data = (SFSObject)responseData.GetSFSObject(i);
+            ISFSObject data = responseData.GetSFSObject(i);
             int gameid = data.GetInt("game_id");
             int itemid = data.GetInt("item_id");
             string url = data.GetUtfString("url");

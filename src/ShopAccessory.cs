@@ -38,7 +38,7 @@ public class ShopAccessory : MonoBehaviour
         ISFSArray data = objIn.GetSFSArray("data");
         for (int i = 0; i < data.Size(); i++)
         {
-            var obj = (SFSObject)data.GetSFSObject(i);
+            var obj = data.GetSFSObject(i);
             int gameid = obj.GetInt("game_id");
             int pricegold = obj.GetInt("coint_gold_price");
             int price = obj.GetInt("coint_price");

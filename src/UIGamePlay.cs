@@ -184,7 +184,7 @@ public class UIGamePlay : MonoBehaviour {
 
 	void AddChipJackpot(int numChip) {
 		for (int i = 0; i < numChip; i++) {
-			GameObject chip = Instantiate (chipPlayer)as GameObject;
+			GameObject chip = Instantiate (chipPlayer);
 			chip.transform.SetParent (chipJackpotTranform);
 			chip.transform.localScale = Vector3.one;
 			chip.transform.localPosition = Vector3.one; 
@@ -293,7 +293,7 @@ public class UIGamePlay : MonoBehaviour {
             }
         }
 		for (int i = 0; i < numMin; i++) {
-			chip = Instantiate (chipPlayer)as GameObject;
+			chip = Instantiate (chipPlayer);
 			Transform t = b_seat[s.seatId].GetComponent<SeatButton>().chipPosition;
 
 			b_seat [s.seatId].GetComponent<SeatButton> ().ActiveSeat ();
@@ -443,7 +443,7 @@ public class UIGamePlay : MonoBehaviour {
 	}
 
 	public void OnShowEmotion(int sendId, int recieveId, int emoId)  {
-		GameObject emo = Instantiate (emoObject [emoId]) as GameObject;
+		GameObject emo = Instantiate (emoObject [emoId]);
 		emo.transform.SetParent (b_seat [sendId].transform.parent);
 		emo.transform.position = b_seat [sendId].transform.position;
 		emo.transform.localScale = Vector3.one;
@@ -457,7 +457,7 @@ public class UIGamePlay : MonoBehaviour {
 		Transform t = b_seat [sendId].GetComponent<SeatButton> ().chipPosition;
 
 		for (int i = 0; i < 3; i++) {
-			GameObject chip = Instantiate (chipPlayer) as GameObject;
+			GameObject chip = Instantiate (chipPlayer);
 			t = b_seat [sendId].GetComponent<SeatButton> ().chipPosition;
 
 			chip.transform.SetParent (t.parent);
@@ -487,7 +487,7 @@ public class UIGamePlay : MonoBehaviour {
 
 		GameObject chip;
 		if (currentBet > 0) {
-				chip = Instantiate (chipPlayer)as GameObject;
+				chip = Instantiate (chipPlayer);
 				chip.transform.SetParent (imgBetChip.transform);
 				chip.transform.localScale = Vector3.one;
 				chip.transform.localPosition = new Vector3(1000f, 0f, 0f);
@@ -503,7 +503,7 @@ public class UIGamePlay : MonoBehaviour {
 		}
 
 		if (currentJackpot > 0) {
-			chip = Instantiate (chipPlayer)as GameObject;
+			chip = Instantiate (chipPlayer);
 			chip.transform.SetParent (chipJackpotTranform);
 			chip.transform.localScale = Vector3.one;
 			chip.transform.localPosition = new Vector3 (1000f, 0f, 0);
@@ -530,7 +530,7 @@ public class UIGamePlay : MonoBehaviour {
 		// Adds chips only up to numChipJackpot; if the list already holds that many, no chips are
 		// added.
 		for (int i = chipBetJackpot.Count; i < numChipJackpot; i++) {
-			chip = Instantiate (chipPlayer) as GameObject;
+			chip = Instantiate (chipPlayer);
 			chip.transform.SetParent (chipJackpotTranform);
 			chip.GetComponent<Image> ().SetNativeSize ();
 			chip.GetComponent<Chip> ().isCallback = true;

@@ -17,7 +17,7 @@ public class Utils : MonoBehaviour {
 	private static Texture2D screenShot;
 	public static void TakeScreenshot()
 	{
-		screenShot = new Texture2D((int)Screen.width, (int)Screen.height, TextureFormat.ARGB32, true);
+		screenShot = new Texture2D(Screen.width, Screen.height, TextureFormat.ARGB32, true);
 		Rect rect = new Rect(0, 0, Screen.width, Screen.height);
 		screenShot.ReadPixels(rect,0,0);
 		screenShot.Apply();
@@ -107,7 +107,7 @@ public class Utils : MonoBehaviour {
 	public static string ConvertTotalDate(long unixDate,int exp)
 	{
 		DateTime nowunix = System.DateTime.Now;
-        double d = System.Convert.ToDouble(unixDate);
+        double d = unixDate;
         DateTime stime = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
         DateTime dt = stime.AddMilliseconds(d).ToLocalTime();
 		dt = dt.AddDays(exp);
@@ -125,7 +125,7 @@ public class Utils : MonoBehaviour {
 	public static string ConvertTimeStampTodate(long unixDate)
 	{
 		DateTime nowunix = System.DateTime.Now;
-        double d = System.Convert.ToDouble(unixDate);
+        double d = unixDate;
         DateTime stime = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
         DateTime dt = stime.AddMilliseconds(d).ToLocalTime();
 		return dt.ToString("G");
@@ -197,7 +197,7 @@ public class Utils : MonoBehaviour {
 		float progressLv;
 		float start = 14;
 		float limit = 20;
-		progressLv = (float)level / ((float)lv.Length + (float)goldLv.Length);
+		progressLv = (float)level / (lv.Length + goldLv.Length);
 		return progressLv;
 	}
 }
