@@ -39,12 +39,10 @@ public class ButtonHistory : MonoBehaviour
         currency = isGold == 0 ? "ชิป" : "เหรียญ";
 
         detail_txt.text = "ได้ซื้อ" + currency + "จำนวน " + UIHelper.SetCurrencyToK(num) + " " + currency + string.Empty;
-        var timeNow = DateTime.Now;
         // buy_date is milliseconds since the Unix epoch in UTC, converted to the device's local
         // time, e.g. 86400000 is 2 January 1970 UTC.
-        double timestamp = buy_date;
         DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-        DateTime passDate = dt.AddMilliseconds(timestamp).ToLocalTime();
+        DateTime passDate = dt.AddMilliseconds(buy_date).ToLocalTime();
         Debug.Log(passDate);
         date_txt.text = passDate.ToString("d");
     }

@@ -47,7 +47,6 @@ public class Connecter : MonoBehaviour
 	void Start ()
     {
         UnityEngine.Input.multiTouchEnabled = false;
-        var test = DefaultSFSDataSerializer.Instance;
 		DefaultSFSDataSerializer.RunningAssembly = Assembly.GetExecutingAssembly();
 
         StoreManager.instance.Initilize();
@@ -257,7 +256,6 @@ public class Connecter : MonoBehaviour
     private void OnLoadServerSetting(ISFSObject objIn) {
         GameManager.instance.loadServerSetting(objIn);
 		if(playerLoginData!=null){
-			var user = (User)playerLoginData.Params["user"];
 			if (playerLoginData.Params["zone"].ToString() == signUpZone){
 				if (Player.Instance.serverStatus == "LOGIN_WITH_FACEBOOK") {
 					SignUpWithFacebook();
@@ -342,7 +340,6 @@ public class Connecter : MonoBehaviour
     }
     private void OnRoomJoin( BaseEvent e) {
         RoomData.instance.RoomSetting((Room)e.Params["room"]);
-        Room room = (Room)e.Params["room"];
         sfs.RemoveEventListener(SFSEvent.ROOM_JOIN, OnRoomJoin);
         sfs.RemoveEventListener(SFSEvent.ROOM_ADD, OnRoomAdd);
         Messenger.Broadcast(RoomEvents.ROOM_JOIN);
@@ -568,8 +565,6 @@ public class Connecter : MonoBehaviour
 				Player.Instance.SendMessage("SetPlayer", objIn);
                 break;
 			case "FACEBOOK_LOGIN_REQUEST":
-				string fbuid = objIn.GetUtfString("fbuid");
-				string pass = objIn.GetUtfString("password");
 				loginMode = Player.FACEBOOK;
 				break;
             case "WELDENIA_SIGNUP_COMPLETE":

@@ -106,7 +106,6 @@ public class Diamond : MonoBehaviour {
 	/// </summary>
 	IEnumerator  waitToShowGem ()
 	{
-		int timeWait = id + 1;
 		yield return new WaitForSeconds (id*0.1f);
 		imgGem.CrossFadeAlpha (0f, timeToshowGem, false);
 		yield return new WaitForSeconds (1.0f);

@@ -105,8 +105,7 @@ public class GamePlayManager : MonoBehaviour
     private void OnRoomJoin(BaseEvent e)
     {
         RoomData.instance.RoomSetting((Room)e.Params["room"]);
-        var room = (Room)e.Params["room"];
-        gameRoom = room;
+        gameRoom = (Room)e.Params["room"];
         AddSmartfoxGamePlayListener();
         sfs.RemoveEventListener(SFSEvent.ROOM_JOIN, OnRoomJoin);
     }
@@ -364,7 +363,7 @@ public class GamePlayManager : MonoBehaviour
         {
             return;
         }
-        var seatIsMe = seat.playerId == sfs.MySelf.PlayerId ? true : false;
+        var seatIsMe = seat.playerId == sfs.MySelf.PlayerId;
         seatManager.SeatReplace(seat, seatIsMe);
         gameRoom.Properties.Add(seat, user);
         UpDateMyCurrency();
@@ -379,7 +378,6 @@ public class GamePlayManager : MonoBehaviour
     void OwnerStartGame()
     {
         isOwner = true;
-        SFSObject objOut = new SFSObject();
         List<UserVariable> SFSUserVariables = new List<UserVariable>();
         UserVariable newGame = new SFSUserVariable("NEW_GAME", (double)rouletteObject.inRotate);
         SFSUserVariables.Add(newGame);
@@ -389,8 +387,6 @@ public class GamePlayManager : MonoBehaviour
 
     void SpinRoulette(ISFSObject objIn)
     {
-        Seat seat = SeatRemote(sfs.MySelf);
-
         rouletteObject.enabled = true;
         int speed = objIn.GetInt("speed");
         float rotation = (float)objIn.GetDouble("radian");
@@ -469,8 +465,7 @@ public class GamePlayManager : MonoBehaviour
 
     Seat SeatRemote(User user)
     {
-        Seat seat = seatManager.GetSeat(user.PlayerId);
-        return seat;
+        return seatManager.GetSeat(user.PlayerId);
     }
 
     void SeatCurrencyUpdate(SFSUser user, int amount)
@@ -571,7 +566,6 @@ public class GamePlayManager : MonoBehaviour
 
     void OnSittingOut(ISFSObject objIn)
     {
-        int playerId = objIn.GetInt("playerId");
         Seat seat = (Seat)objIn.GetClass("seat");
         Seat seatRemote = seatManager.seats[seat.seatId];
         seatManager.SeatReplace(seat, false);
@@ -588,7 +582,7 @@ public class GamePlayManager : MonoBehaviour
         int playerId = objIn.GetInt("playerId");
         User user = gameRoom.GetUserById(playerId);
         Seat seat = (Seat)objIn.GetClass("seat");
-        bool seatIsMe =seat.playerId == sfs.MySelf.PlayerId ? true : false;
+        bool seatIsMe =seat.playerId == sfs.MySelf.PlayerId;
         seatManager.SeatReplace(seat, seatIsMe);
         gameRoom.Properties.Add(seat, user);
     }
@@ -725,8 +719,6 @@ public class GamePlayManager : MonoBehaviour
     #region message
     void OnSendMessage(string Message)
     {
-        var objOut = new SFSObject();
-
         sfs.Send(new PublicMessageRequest(Message, null, this.gameRoom));
     }
 

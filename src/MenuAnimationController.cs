@@ -67,7 +67,6 @@ public class MenuAnimationController : MonoBehaviour
             return;
         }
 
-        float time = 0.5f;
         SearchColorWithoutAlpha(obj);
         foreach (MaskableGraphic image in images)
         {

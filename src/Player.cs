@@ -389,7 +389,6 @@ public class Player : MonoBehaviour
     {
         Messenger.RemoveListener<ISFSObject>(GameEvents.SEND_REWARD_CHIP, OnGetRewardChip);
         int isMember = ObjIn.GetInt("isMember");
-        int result = ObjIn.GetInt("result");
         if(isMember == 0)
         {
             Messenger.Broadcast<string>(ServerEvent.ADMIN_MESSAGE, "ได้รับ " + GameManager.instance.login_reward + " ชิป");

@@ -97,7 +97,7 @@ public class PopupMail : MonoBehaviour
         GameObject go;
         ISFSObject inObj;
         string table, name;
-        int gold, bet, id, playId, reward_mode;
+        int bet, id, playId, reward_mode;
         long time;
         bool jackpotCheck = false;
         for (int i = 0; i < res.Size(); i++)
@@ -154,13 +154,11 @@ public class PopupMail : MonoBehaviour
         ISFSArray res = objIn.GetSFSArray("data");
         GameObject go;
         ISFSObject inObj;
-        string table, name;
-        int gold, bet, id, playId, amount, tranferId, senderId, receiverId, isGold;
+        int amount, tranferId, senderId, receiverId, isGold;
         long time;
         for (int i = 0; i < res.Size(); i++)
         {
             inObj = res.GetSFSObject(i);
-            table = objIn.GetUtfString("table");
             go = Instantiate(b_mail);
             tranferId = inObj.GetInt("tranfer_id");
             isGold = inObj.GetInt("isGold");
@@ -187,13 +185,11 @@ public class PopupMail : MonoBehaviour
         ISFSArray res = objIn.GetSFSArray("data");
         GameObject go;
         ISFSObject inObj;
-        string table, name;
-        int gold, bet, id, playId, amount, tranferId, senderId, receiverId, isGold;
+        int amount, tranferId, receiverId, isGold;
         long time;
         for (int i = 0; i < res.Size(); i++)
         {
             inObj = res.GetSFSObject(i);
-            table = objIn.GetUtfString("table");
             go = Instantiate(b_mail);
             tranferId = inObj.GetInt("tranfer_id");
             isGold = inObj.GetInt("isGold");

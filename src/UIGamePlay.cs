@@ -308,7 +308,7 @@ public class UIGamePlay : MonoBehaviour {
 			chip.GetComponent<Chip> ().target = imgBetChip;
 			// The first chip sends the completion callback and is the one kept in chipBet as the
 			// pot's marker.
-			chip.GetComponent<Chip> ().isCallback = i == 0 ? true : false;
+			chip.GetComponent<Chip> ().isCallback = i == 0;
 			if (i == 0) {
 				chipBet.Add (chip);
 			}
@@ -343,7 +343,7 @@ public class UIGamePlay : MonoBehaviour {
 			chip.GetComponent<Chip> ().delay = 0.1f*i;
 			chip.GetComponent<Chip> ().messageBroadCast = "SEND_CHIP_USER_COMPLETE";
 			// Only the first bet chip sends SEND_CHIP_USER_COMPLETE; the jackpot chips never do.
-			chip.GetComponent<Chip> ().isCallback = i == 0 ? true: false;
+			chip.GetComponent<Chip> ().isCallback = i == 0;
 			chip.GetComponent<Chip> ().target = t;
 		}
 
@@ -469,7 +469,7 @@ public class UIGamePlay : MonoBehaviour {
 			chip.GetComponent<Chip> ().target = b_seat [recieveId].transform;
 			chip.GetComponent<Chip> ().messageBroadCast = "SEND_CHIP_TO_PLAYER_COMPLETE";
 			chip.GetComponent<Chip> ().seatIndex = recieveId;
-			chip.GetComponent<Chip> ().isCallback = i == 0 ? true : false;
+			chip.GetComponent<Chip> ().isCallback = i == 0;
 		}
 	}
 

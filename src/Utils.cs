@@ -42,7 +42,6 @@ public class Utils : MonoBehaviour {
 
 	public static User GetUserByPlayerId (int playerId, List<User> list)
 	{
-        User match = list.Find(u => u.PlayerId == playerId);
 		foreach (User u1 in list) {
 			if (u1.PlayerId == playerId) {
 				return u1;
@@ -107,9 +106,8 @@ public class Utils : MonoBehaviour {
 	public static string ConvertTotalDate(long unixDate,int exp)
 	{
 		DateTime nowunix = System.DateTime.Now;
-        double d = unixDate;
         DateTime stime = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-        DateTime dt = stime.AddMilliseconds(d).ToLocalTime();
+        DateTime dt = stime.AddMilliseconds(unixDate).ToLocalTime();
 		dt = dt.AddDays(exp);
         TimeSpan ts = dt - nowunix;
 		string resulttxt;
@@ -124,10 +122,8 @@ public class Utils : MonoBehaviour {
 
 	public static string ConvertTimeStampTodate(long unixDate)
 	{
-		DateTime nowunix = System.DateTime.Now;
-        double d = unixDate;
         DateTime stime = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-        DateTime dt = stime.AddMilliseconds(d).ToLocalTime();
+        DateTime dt = stime.AddMilliseconds(unixDate).ToLocalTime();
 		return dt.ToString("G");
 	}
 
@@ -194,10 +190,6 @@ public class Utils : MonoBehaviour {
 
 	public static float CalculateProgressLv(int level, int chip, int gold)
 	{
-		float progressLv;
-		float start = 14;
-		float limit = 20;
-		progressLv = (float)level / (lv.Length + goldLv.Length);
-		return progressLv;
+		return (float)level / (lv.Length + goldLv.Length);
 	}
 }

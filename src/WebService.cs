@@ -21,8 +21,7 @@ public class WebService : MonoBehaviour
 
     public void Request_NotificationTranfer(int user_id, int type, int amount)
     {
-        string url = notificationUrl;
-        StartCoroutine(WebRequest_NotificationTranfer(user_id, type, amount, url));
+        StartCoroutine(WebRequest_NotificationTranfer(user_id, type, amount, notificationUrl));
     }
 
     IEnumerator WebRequest_NotificationTranfer(int user_id, int type, int amount, string url)

@@ -122,26 +122,22 @@ namespace brinenix
 
 		public bool IsInActive ()
 		{
-			bool b = playing == STATUS_PLAYING_INACTIVE ? true : false;
-			return b;
+			return playing == STATUS_PLAYING_INACTIVE;
 		}
 		
 		public bool IsActive ()
 		{
-			bool b = playing == STATUS_PLAYING_ACTIVE ? true : false;
-			return b;
+			return playing == STATUS_PLAYING_ACTIVE;
 		}
 		
 		public bool IsWaiting ()
 		{
-			bool b = playing == STATUS_WAITING ? true : false;
-			return b;
+			return playing == STATUS_WAITING;
 		}
 
 		public bool IsSpectator ()
 		{
-			bool b = playing == STATUS_SPECTATOR ? true : false;
-			return b;
+			return playing == STATUS_SPECTATOR;
 		}
 
 		public void WaitForNewGame ()

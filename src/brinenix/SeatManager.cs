@@ -73,12 +73,10 @@ namespace  brinenix
 		public Seat GetSeat (int playerId)
 		{
 			int i;
-			Seat s;
 			for (i=0; i<seats.Count; i++) {
 				
 				if (seats [i].playerId == playerId) {
-					s = seats [i];
-					return s;
+					return seats [i];
 				}
 				
 			}
