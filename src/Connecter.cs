@@ -319,7 +319,7 @@ public class Connecter : MonoBehaviour
         variables.Add(new SFSRoomVariable("SERVICE_CHRAGE", GameManager.instance.service_charge));
 
         variables.Add(new SFSRoomVariable("correct", -1));
-        variables.Add(new SFSRoomVariable("status", 0));
+        variables.Add(new SFSRoomVariable("status", RoomVariableEvents.STATUS_WAITING_PLAYER));
         variables.Add(new SFSRoomVariable("players", 0));
 
         for (int i = 0; i < variables.Count; i++ )

@@ -20,7 +20,7 @@ public class GameManager : MonoBehaviour {
 	/// Set currency rather than this field, so the player's amount gets refreshed.
 	/// </summary>
 	public string _currency = "CHIP";
-	public int betCount = 100;
+	public int betCount = Bet.HUNDRED;
 	public bool winIsMe;
 	//--- reward ---
 	public int newMember_reward;

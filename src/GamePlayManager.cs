@@ -453,7 +453,7 @@ public class GamePlayManager : MonoBehaviour
     {
 
         Seat seat = SeatRemote(sfs.MySelf);
-        if (seat == null || seat.playing != 1)
+        if (seat == null || seat.playing != Seat.STATUS_PLAYING_INACTIVE)
             return;
 
 
@@ -661,9 +661,9 @@ public class GamePlayManager : MonoBehaviour
         {
             OnLeaveRoom();
         }
-        if (seat.playing == 2)
+        if (seat.playing == Seat.STATUS_WAITING)
         {
-            seat.playing = 0;
+            seat.playing = Seat.STATUS_PLAYING_ACTIVE;
         }
 
     }

@@ -137,9 +137,9 @@ public class SeatButton : MonoBehaviour
 
 
 
-			// A seated player who is not playing (playing != 1) is dimmed to 0.7 alpha with the
-			// wait icon shown.
-			if(s.playing != 1)
+			// A seated player who is not playing (playing is not STATUS_PLAYING_INACTIVE) is dimmed to
+			// 0.7 alpha with the wait icon shown.
+			if(s.playing != Seat.STATUS_PLAYING_INACTIVE)
 			{
 				imgAlpha.enabled = true;
 				imageWait.enabled = true;

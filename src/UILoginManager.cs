@@ -93,12 +93,12 @@ public class UILoginManager : MonoBehaviour {
 		p_forgot_pass.SetActive (false);
 		b_back.gameObject.SetActive (true);
 		signupObject.gameObject.SetActive (false);
-		page_index = 1;
+		page_index = MAIN_PAGE;
 		MenuAnimationController.instance.FadeDownObject (p_signIn);
 	}
 	
 	public void ManagePageToDefault(){
-		page_index = 1;
+		page_index = MAIN_PAGE;
 		OnbackPage ();
 	}
 
@@ -109,7 +109,7 @@ public class UILoginManager : MonoBehaviour {
 		p_register.SetActive (true);
 		p_forgot_pass.SetActive (false);
 		b_back.gameObject.SetActive (true);
-		page_index = 2;
+		page_index = WELDENIA_LOGIN_PAGE;
 		Player.Instance.serverStatus = "SIGNUP_WITH_WELDENIA";
 		Messenger.Broadcast (Page.SIGNUP_WITH_WELDENIA_MODE);
 		MenuAnimationController.instance.FadeDownObject (p_register);
@@ -122,7 +122,7 @@ public class UILoginManager : MonoBehaviour {
 		signupObject.gameObject.SetActive (true);
 		p_forgot_pass.SetActive (true);
 		b_back.gameObject.SetActive (true);
-		page_index = 3;
+		page_index = FORGOT_PASSWORD_PAGE;
 		Player.Instance.serverStatus = "SIGNUP_WITH_WELDENIA";
 		Messenger.Broadcast (Page.SIGNUP_WITH_WELDENIA_MODE);
 		MenuAnimationController.instance.FadeDownObject (p_forgot_pass);
