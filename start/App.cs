@@ -1,5 +1,5 @@
 // The Unity player's part for the start program and the tests: boots the game with its server stand-in, runs
-// the player's commands (shared/DESIGN.md, "The start program") and prints the screen.
+// the player's commands (README, "Play") and prints the screen.
 using System;
 using System.Collections.Generic;
 using System.Linq;

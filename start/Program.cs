@@ -1,5 +1,5 @@
 // The start program: boots the game and runs the player's commands from standard input, one a line, printing
-// each command and what it shows (shared/DESIGN.md, "The start program").
+// each command and what it shows (README, "Play").
 using System;
 using System.Text;
 

@@ -1,5 +1,5 @@
-// Jobs 1-9 (start, register, recover password, log in by e-mail and Facebook, auto-login, log out, connection
-// lost, admin messages) through the start program's scenes, and the error paths they rest on.
+// Start, register, recover password, log in by e-mail and Facebook, auto-login, log out, connection
+// lost and admin messages through the start program's scenes, and the error paths they rest on.
 using System.Linq;
 using GameServer;
 using UnityEngine;
@@ -24,7 +24,7 @@ public class AccountTests : GameTest
 	}
 
 	[Fact]
-	public void Job01_StartConnectsAndTheLoginButtonsWork ()
+	public void StartConnectsAndTheLoginButtonsWork ()
 	{
 		Run ("wait 2");
 		Assert.Contains ("b_facebook [button]", Screen);
@@ -34,7 +34,7 @@ public class AccountTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_RegisterLogsTheNewPlayerIntoTheLobbyWithTheNewMemberReward ()
+	public void RegisterLogsTheNewPlayerIntoTheLobbyWithTheNewMemberReward ()
 	{
 		Register ("carol@example.com", "pw1");
 		string s = Screen;
@@ -45,7 +45,7 @@ public class AccountTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_RecoverPasswordShowsTheResult ()
+	public void RecoverPasswordShowsTheResult ()
 	{
 		Register ("carol@example.com", "pw1");
 		Logout ();
@@ -55,7 +55,7 @@ public class AccountTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_LoginWithEmailShowsProfileHeader ()
+	public void LoginWithEmailShowsProfileHeader ()
 	{
 		Register ("dave@example.com", "pw2");
 		Logout ();
@@ -69,7 +69,7 @@ public class AccountTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_FacebookLoginAfterAnEmailLoginRegistersANewPlayerThenLogsInTheKnownOne ()
+	public void FacebookLoginAfterAnEmailLoginRegistersANewPlayerThenLogsInTheKnownOne ()
 	{
 		Register ("carol@example.com", "pw1");
 		Logout ();
@@ -86,7 +86,7 @@ public class AccountTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_SavedLoginLogsInAtTheNextConnection ()
+	public void SavedLoginLogsInAtTheNextConnection ()
 	{
 		Register ("erin@example.com", "pw3");
 		Relaunch ();
@@ -97,7 +97,7 @@ public class AccountTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_LogOutBySettingAndByBackBelowTheFirstLobbyPage ()
+	public void LogOutBySettingAndByBackBelowTheFirstLobbyPage ()
 	{
 		Register ("frank@example.com", "pw4");
 		Logout ();
@@ -112,7 +112,7 @@ public class AccountTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_ConnectionLostShowsPopupAndLoginPageThenReconnects ()
+	public void ConnectionLostShowsPopupAndLoginPageThenReconnects ()
 	{
 		Register ("gina@example.com", "pw5");
 		Srv.Drop (Srv.Users.Single ());
@@ -127,7 +127,7 @@ public class AccountTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_AdminMessageShowsTheBannerForThreeSeconds ()
+	public void AdminMessageShowsTheBannerForThreeSeconds ()
 	{
 		Register ("hank@example.com", "pw6");
 		Run ("wait 5");

@@ -1,4 +1,4 @@
-// Jobs 10-13: currency and stake, the room list, creating and joining a room; then the rules they rest on.
+// Currency and stake, the room list, creating and joining a room; then the rules they rest on.
 using Xunit;
 
 public class LobbyTests : GameTest
@@ -12,7 +12,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_CurrencyAndStakeLeadToTheRoomListAndBack ()
+	public void CurrencyAndStakeLeadToTheRoomListAndBack ()
 	{
 		LogIn ("alice", 5000, 300);
 		Assert.Contains ("currentOnline \"จำนวนออนไลน์ 1 คน\"", Screen);
@@ -35,7 +35,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_RoomListShowsTheGroupsRoomsWithJackpotAndPlayers ()
+	public void RoomListShowsTheGroupsRoomsWithJackpotAndPlayers ()
 	{
 		var bob = new Bob ();
 		bob.Create ("Bobs", jackpot: 2500);
@@ -55,7 +55,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_CreateRoomAddsItToListsAndSeatsTheCreator ()
+	public void CreateRoomAddsItToListsAndSeatsTheCreator ()
 	{
 		LogIn ("alice", 5000);
 		Run ("click b_chip", "click 500");
@@ -72,7 +72,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_JoinRoomFromTheList ()
+	public void JoinRoomFromTheList ()
 	{
 		var bob = new Bob ();
 		bob.Create ("Bobs");

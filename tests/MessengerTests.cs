@@ -1,4 +1,4 @@
-// The Messenger rules that the jobs' joins rest on (src/Messenger.cs).
+// The Messenger rules that the game's scripts rely on (src/Messenger.cs).
 using System.Collections.Generic;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Jobs 21-35: the lobby's popups and the table menu's (profile, ranking, friends, mail, shop, history, items,
+// The lobby's popups and the table menu's (profile, ranking, friends, mail, shop, history, items,
 // transfer, problem, info, activities, settings, share, device id), then the rules they rest on.
 using System;
 using System.IO;
@@ -71,7 +71,7 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void Job21_OwnProfileShowsWinRateAndBestWin ()
+	public void OwnProfileShowsWinRateAndBestWin ()
 	{
 		var rnd = TableExtension.Rnd;
 		TableExtension.Rnd = new Gem3 ();
@@ -89,7 +89,7 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void Job22_AnotherPlayersProfileAndAddFriend ()
+	public void AnotherPlayersProfileAndAddFriend ()
 	{
 		AliceAndBob ();
 		Run ("click b_ranking", "wait 1", "click b_rankAll", "wait 1", "click alice", "wait 1");
@@ -104,7 +104,7 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void Job23_RankingOfFriendsAndOfEveryone ()
+	public void RankingOfFriendsAndOfEveryone ()
 	{
 		AliceAndBob ();
 		Run ("click b_ranking", "wait 1");
@@ -117,7 +117,7 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void Job24_FriendsListsBuddiesAndInvites ()
+	public void FriendsListsBuddiesAndInvites ()
 	{
 		AliceAndBob ();
 		BobAddsAlice ();
@@ -146,7 +146,7 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void Job25_MailOfFriendsAndTransfersBothWays ()
+	public void MailOfFriendsAndTransfersBothWays ()
 	{
 		AliceAndBob ();
 		BobAddsAlice ();
@@ -165,7 +165,7 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void Job26_PurchaseLeftUnpaidCreditsNothing ()
+	public void PurchaseLeftUnpaidCreditsNothing ()
 	{
 		Register ("alice@example.com", "secret1");
 		Run ("click b_shop", "wait 1", "click chip_600000");
@@ -178,7 +178,7 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void Job26_PaidPurchaseCreditsOnce ()
+	public void PaidPurchaseCreditsOnce ()
 	{
 		Register ("alice@example.com", "secret1");
 		Run ("click b_shop", "wait 1", "click gold_3000", "click b_ok", "wait 1");
@@ -191,7 +191,7 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void Job27_PurchaseHistoryListsEachPurchase ()
+	public void PurchaseHistoryListsEachPurchase ()
 	{
 		Register ("alice@example.com", "secret1");
 		Paid ("chip_600k");
@@ -208,7 +208,7 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void Job28_AccessoryBoughtShowsAsOwnItemAndIsUsed ()
+	public void AccessoryBoughtShowsAsOwnItemAndIsUsed ()
 	{
 		Register ("alice@example.com", "secret1");
 		Run ("click b_shop", "wait 1", "click b_access", "wait 1");
@@ -229,7 +229,7 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void Job29_TransferMovesBalancesAndNotifies ()
+	public void TransferMovesBalancesAndNotifies ()
 	{
 		AliceAndBob ();
 		var http = new HttpListener ();
@@ -259,7 +259,7 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void Job30_ProblemReportNeedsText ()
+	public void ProblemReportNeedsText ()
 	{
 		Register ("alice@example.com", "secret1");
 		Run ("click b_setting", "click b_problem", "wait 1", "click b_send", "wait 1");
@@ -271,7 +271,7 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void Job31_InfoShowsAboutTexts ()
+	public void InfoShowsAboutTexts ()
 	{
 		Register ("alice@example.com", "secret1");
 		Run ("click b_setting", "click b_detail", "wait 1");
@@ -281,7 +281,7 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void Job32_ActivitiesAndTheirDetail ()
+	public void ActivitiesAndTheirDetail ()
 	{
 		Register ("alice@example.com", "secret1");
 		Run ("click b_activity", "wait 1");
@@ -293,7 +293,7 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void Job33_SettingsKeepVolumeAndOpenRating ()
+	public void SettingsKeepVolumeAndOpenRating ()
 	{
 		Register ("alice@example.com", "secret1");
 		Run ("click b_setting", "wait 1");
@@ -306,7 +306,7 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void Job34_TableMenuSharesOnFacebook ()
+	public void TableMenuSharesOnFacebook ()
 	{
 		Register ("alice@example.com", "secret1");
 		AtTable ();
@@ -316,7 +316,7 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void Job35_DeviceIdSentAfterLogin ()
+	public void DeviceIdSentAfterLogin ()
 	{
 		Register ("alice@example.com", "secret1");
 		Run ("wait 3");

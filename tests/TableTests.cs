@@ -1,4 +1,4 @@
-// Jobs 14-20: the table (a seat, a round, sitting out and in, chat, emoticons, chips, leaving), then the rules of a round.
+// The table (a seat, a round, sitting out and in, chat, emoticons, chips, leaving), then the rules of a round.
 using System;
 using System.Collections.Generic;
 using GameServer;
@@ -104,7 +104,7 @@ public class TableTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_TakeSeatShowsNameAndBalance ()
+	public void TakeSeatShowsNameAndBalance ()
 	{
 		AtTable ();
 		Assert.Contains ("nameText \"alice\"", Seat (0));
@@ -123,7 +123,7 @@ public class TableTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_RoundTakesBetAndPaysTheClickedDiamond ()
+	public void RoundTakesBetAndPaysTheClickedDiamond ()
 	{
 		AtTable ();
 		int gem = NextSpin (5);
@@ -142,7 +142,7 @@ public class TableTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_SitOutAndSitInAnotherSeat ()
+	public void SitOutAndSitInAnotherSeat ()
 	{
 		AtTable ();
 		Run ("click b_sittout", "wait 0.5");
@@ -156,7 +156,7 @@ public class TableTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_ChatLineAndBubbles ()
+	public void ChatLineAndBubbles ()
 	{
 		AtTable ();
 		var bob = new Bob ();
@@ -172,7 +172,7 @@ public class TableTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_EmoticonToAnotherSeat ()
+	public void EmoticonToAnotherSeat ()
 	{
 		AtTable ();
 		var bob = new Bob ();
@@ -187,7 +187,7 @@ public class TableTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_SendChipsAndReceiveChips ()
+	public void SendChipsAndReceiveChips ()
 	{
 		AtTable ();
 		var bob = new Bob ();
@@ -211,7 +211,7 @@ public class TableTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_ChangeRoomThenLeaveToTheLobby ()
+	public void ChangeRoomThenLeaveToTheLobby ()
 	{
 		AtTable ();
 		Run ("click b_changeRoom");
